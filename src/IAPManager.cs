@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using OnePF;
-using OnePF.MiniJSON;
 using TapOrcUtility;
 using GFramework;
 
@@ -40,12 +39,13 @@ public class IAPManager : SingletonMono<IAPManager>
 
         public void ClaimRewards()
         {
+            Singleton<SaveGameManager>.instance.SetSaveIsPayment();
             foreach( IAPReward r in Rewards )
             {
                 switch( r.Type )
                 {
                     case IAPRewardType.IAPRewardType_Gem:
-                        SingletonMono<GoldManager>.instance.AddDiamond(r.Quality);
+                        SingletonMono<GoldManager>.instance.AddDiamond(Singleton<VeteranManager>.instance.IsVeteranDay ? r.Quality * 2 : r.Quality);
                         break;
 
 					case IAPRewardType.IAPRewardType_StarterPack1:

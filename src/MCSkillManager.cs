@@ -721,7 +721,7 @@ public class MCSkillManager : Singleton<MCSkillManager>
 		// for skills 0 and 1.
 		string[] mcSkillLvlSaveData = Singleton<SaveGameManager>.instance.mSGMCSkillLvl.Split('-');
 		float offTime = 0;
-		offTime = SingletonMono<Gameplay>.instance.GetOffTime();
+		offTime = (float)SingletonMono<Gameplay>.instance.GetOffTime();
 		foreach (ConfigMCSkillRecord rec in configMCSkillRecList)
 		{
 			MCSkill skill = new MCSkill();

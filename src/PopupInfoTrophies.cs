@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TapOrcUtility;
 using GFramework;
-using Debug = TapOrcUtility.Debug;
 
 public class PopUpInfoTrophies : PopupBase
 {

@@ -93,7 +93,7 @@ public class TOSoundManager : SingletonMono<TOSoundManager> {
         SoundManager.SetVolumeSFX(0.2f);
     }
 
-    public void PlaySFX(string nameSound, bool isLoop, float timeDelay)
+    public void PlaySFX(string nameSound, bool isLoop = false, float timeDelay = 0f)
     {
         SoundManager.PlaySFX(nameSound, isLoop, timeDelay);
     }

@@ -69,7 +69,7 @@ public class TrophyManager : Singleton<TrophyManager> {
 		return m_trophyRecords.Count;
 	}
 
-	public void AddTrophyRecord (string type, int addValue) {
+	public void AddTrophyRecord (string type, int addValue = 1) {
 		if (!m_trophyRecords.ContainsKey(type) || !Singleton<SaveGameManager>.instance.mSGDoneTutorial) {
 			return;
 		}

@@ -50,7 +50,7 @@ public class UIDiamondTab : MonoBehaviour
         }
         for (int i = 0; i < ListTextDiamond.Length; i++)
         {
-            // Only the label changes here. The doubled amount is granted elsewhere.
+            // Only the label changes here. IAPPackageInfo.ClaimRewards doubles the diamonds bought.
             ListTextDiamond[i].text = Singleton<ConfigManager>.instance.configDiamonds.GetConfigDiamonds(i).Diamonds + " Diamonds x2";
         }
     }

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using FairyGUI;
-using FairyGUI.Utils;
 
 namespace GFramework
 {

@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.UI.Slider: a value kept between minValue and maxValue.
+namespace UnityEngine.UI
+{
+	public class Slider : Selectable
+	{
+		public float minValue = 0f;
+		public float maxValue = 1f;
+		private float m_Value;
+
+		public float value
+		{
+			get { return m_Value; }
+			set { m_Value = Mathf.Clamp(value, minValue, maxValue); }
+		}
+	}
+}

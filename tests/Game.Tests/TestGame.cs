@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the start does (example's Scenes on the Unity stand-in), on a fresh save
+/// folder, and plays typed commands through the stand-in's player.
+/// </summary>
+public static class TestGame
+{
+	/// <summary>A fresh world and fresh game singletons on the given (or a new empty) save folder.</summary>
+	public static string Start(string saveDir = null)
+	{
+		saveDir = saveDir ?? Directory.CreateTempSubdirectory("game-save").FullName;
+		Engine.SaveFolder = saveDir;
+		Engine.ServerAddress = null;
+		Engine.Reset();
+		foreach (Type t in typeof(Gameplay).Assembly.GetTypes())
+		{
+			Type b = t.BaseType;
+			if (b != null && b.IsGenericType && b.GetGenericTypeDefinition() == typeof(GFramework.Singleton<>))
+			{
+				b.GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			}
+		}
+		Scenes.Start();
+		Engine.Run(1f);
+		return saveDir;
+	}
+
+	/// <summary>Plays the commands, one a line, and returns what the player printed.</summary>
+	public static string Play(string commands)
+	{
+		StringWriter output = new StringWriter();
+		Player.Run(new StringReader(commands.Replace(';', '\n')), output);
+		return output.ToString();
+	}
+
+	/// <summary>A fresh game past the first-run story, at map 1's first enemy.</summary>
+	public static string StartPastTutorial()
+	{
+		string dir = Start();
+		Play("press TutorialStory.OnDoneTutorial;wait 1");
+		return dir;
+	}
+
+	public static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+}
