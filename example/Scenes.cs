@@ -68,6 +68,9 @@ public static class Scenes
 			Scene(t);
 		}
 		ShopPackages.Fill(SingletonMono<IAPManager>.instance);
+		// Inspector values of the scene: rewarded videos and the dungeon are on.
+		SingletonMono<Gameplay>.instance.isUseAdsVideo = true;
+		SingletonMono<CanvasManager>.instance.EnableDungeon = true;
 		FillPending();
 		UIPopUpDailyMissionElement[] missions = SingletonMono<PopupManager>.instance.popUpDailyMissionManager.ArrUIPopUpDailyMissionElement;
 		for (int i = 0; i < missions.Length; i++)
@@ -163,13 +166,17 @@ public static class Scenes
 	{
 		"CanvasManager.mUIMCTab", "CanvasManager.mUIHeroTab", "CanvasManager.mUIAntifactTab",
 		"CanvasManager.mUIDiamondTab", "CanvasManager.mUIPetTab", "CanvasManager.panelCheat",
-		"CanvasManager.mStageRelicInfo", "CanvasManager.iconNewWish", "CanvasManager.IconNewDailyMission",
+		"CanvasManager.mStageRelicInfo", "CanvasManager.mFreeGoldBtn", "CanvasManager.iconNewWish", "CanvasManager.IconNewDailyMission",
 		"CanvasManager.mHalloweenBtn", "CanvasManager.mFairyStatusImage", "CanvasManager.mFairyStatusText",
 		"Gameplay.mBGFadeTutorial", "MapManager.BackgroundFake", "PetManager.mFakeBG", "PetManager.mSkillBtns",
 		"MainCharacter.mMCSkill2Efx", "MainCharacter.mMCSkill3Efx", "MainCharacter.mMCSkill4Efx",
 		"MainCharacter.mMCSkill5Efx", "MainCharacter.mPetSkillUnityEfx", "HeroController.mEfxSheild",
 		"HeroController.mRipSprite", "UIHeroTab.mUIHeroSummonByPet", "PopUpSummonPet.mEfxEggIdle",
 		"PopUpInfoPet.mEfxEggIdle",
+		"UIHeroElement.mSkillImage", "UIHeroElement.mUnlockLevelValueTxt", "UIHeroElement.mUnlockLevelTxt",
+		"UIHeroElement.mUpgrade10Btn", "UIHeroElement.mUpgrade100Btn", "UIHeroElement.mDieAphaImage",
+		"UIHeroElement.mRipImage", "UIHeroElement.mReviveTxt", "UIHeroElement.mReviveTimerTxt",
+		"UIHeroElement.mDiamondIcon", "UIPopUpInfoTrophiesElement.mStarList",
 	};
 
 	/// <summary>Adds a component with the ones that the code asks of its object.</summary>
@@ -211,7 +218,7 @@ public static class Scenes
 		{ "HeroController.mEfxHeroAppear", new Type[0] },
 		{ "HeroController.mHeroLevelUpEfx", new[] { typeof(EfxLevelUp) } },
 		{ "HeroController.mHeroDieEfx", new Type[0] },
-		{ "MainCharacter.mMCLevelUpEfx", new Type[0] },
+		{ "MainCharacter.mMCLevelUpEfx", new[] { typeof(EfxLevelUp) } },
 		{ "MainCharacter.mMCSkill1Efx", new Type[0] },
 		{ "MapManager.mEfxChangeMap", new[] { typeof(EfxMapInfo) } },
 		{ "PetManager.mEfxEggHatch", new[] { typeof(EffAutoDestroy) } },

@@ -67,6 +67,7 @@ public class Artifact
         // Computed before mIsActive is cleared, so GetRelic2Ralvage still counts this artifact and
         // refunds its own slot price.
         long ralvageRelic = Singleton<ArtifactManager>.instance.GetRelic2Ralvage() + mNumRelicUpdate;
+        mNumRelicUpdate = 0;
         SingletonMono<CanvasManager>.instance.mUIAntifactTab.RemoveArtifact(mUIArtifactElement);
         // Subtracts exactly the value Buy and the upgrades added, base + (level-1)*factor, for
         // each skill.

@@ -47,10 +47,10 @@ public class DungeonManager : Singleton<DungeonManager>
             }
             mDungeonMode = 0;
         }
-        // The button shows when the day's cooldown has elapsed or a harder mode remains, and only
-        // after map 40 or any prestige.
+        // The button shows when the day's cooldown has elapsed, and only after map 40 or any
+        // prestige.
         SingletonMono<CanvasManager>.instance.mDungeonBtn.gameObject.SetActive(
-            (mDungeonTime.CompareTo(DateTime.Now) <= 0 || mDungeonMode < MAX_DUNGEON_MODE)
+            mDungeonTime.CompareTo(DateTime.Now) <= 0
              && (SingletonMono<Gameplay>.instance.Map >= 40 || SingletonMono<Gameplay>.instance.NumPrestige > 0));
         InitUI();
     }

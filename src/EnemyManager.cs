@@ -182,8 +182,8 @@ public class EnemyManager : SingletonMono<EnemyManager>
 
 	/// <summary>
 	/// The dungeon boss looks like one of the map's enemies and bears the name of the day's
-	/// dungeon. Its HP left from an earlier fight is kept in DungeonManager.mDungeonBossHP; 0 means
-	/// a new boss, ten boss HPs of the map for each mode from Normal.
+	/// dungeon. Its full HP is the map boss's times 10 for Normal, 20 for Hard, 30 for Hell; the HP
+	/// left from an earlier fight is kept in DungeonManager.mDungeonBossHP, where 0 means a new boss.
 	/// </summary>
 	public void CreateDungeonBoss()
 	{

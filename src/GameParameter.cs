@@ -70,6 +70,7 @@ public class GameParameter : Singleton<GameParameter> {
 		mIncrAllDmgByHero = 0;
 		mIncrEnemyGold = 0;
         mIncrFairyGold = 0;
+        mIncrOfflineGold = 0;
 		Singleton<HeroManager>.instance.CalculateGameParameter ();
 		SingletonMono<MainCharacter> .instance.CalculateRealDamage ();
 		SingletonMono<MainCharacter> .instance.RefreshUI ();

@@ -75,6 +75,7 @@ public class Gameplay : SingletonMono<Gameplay>
         Singleton<FontSpriteManager>.instance.LoadFont("gold_font");
 
         mCurrentMap = Singleton<SaveGameManager>.instance.mSGCurrentMap;
+        mNumPrestige = Singleton<SaveGameManager>.instance.mSGNumPrestiged;
 
         SingletonMono<GoldManager>.instance.Init();
         SingletonMono<EnemyManager>.instance.Init();

@@ -49,12 +49,12 @@ public class HalloweenManager : Singleton<HalloweenManager>
 	}
 
 	/// <summary>
-	/// Differs from EnableEvent only in hiding the button and skipping the lazy Init.
+	/// Differs from EnableEvent in hiding the button, bringing back the plain fairy and skipping the lazy Init.
 	/// </summary>
 	public void DisableEvent()
 	{
 		SingletonMono<CanvasManager>.instance.mHalloweenBtn.gameObject.SetActive(false);
-		SingletonMono<FairyManager>.instance.ReloadPrefabFairy(string.Empty, string.Empty);
+		SingletonMono<FairyManager>.instance.ReloadPrefabFairy("Prefabs/Fairy/fairy", "FairyIcon/icon_fairy");
 		SingletonMono<EnemyManager>.instance.SetEventHalloween();
 		SingletonMono<MapManager>.instance.SetEventHalloween();
 		SingletonMono<MapManager>.instance.CheckBGHalloween();
@@ -67,7 +67,7 @@ public class HalloweenManager : Singleton<HalloweenManager>
 			Init();
 		}
 		SingletonMono<CanvasManager>.instance.mHalloweenBtn.gameObject.SetActive(true);
-		SingletonMono<FairyManager>.instance.ReloadPrefabFairy(string.Empty, string.Empty);
+		SingletonMono<FairyManager>.instance.ReloadPrefabFairy("Prefabs/Fairy/Halloween/witch", "FairyIcon/icon_fairy");
 		SingletonMono<EnemyManager>.instance.SetEventHalloween();
 		SingletonMono<MapManager>.instance.SetEventHalloween();
 		SingletonMono<MapManager>.instance.CheckBGHalloween();

@@ -426,6 +426,7 @@ public class HeroController : MonoBehaviour {
 		if (mIsDie) {
 			if (GoldManager.instance.CurrentDiamond < Diamond2Revival ())
 				return;
+			GoldManager.instance.PayDiamond (Diamond2Revival ());
 			Revive ();
 		} else if (mUITabElement.mUpgradeBtnImage.sprite == mLearnSkillBtnSpr) {
 			if (GoldManager.instance.CurrentGold < mHeroSkills [nLearnedSkill].Gold2Learn) {

@@ -603,6 +603,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 		SingletonMono<Gameplay>.instance.Prestige();
 		SingletonMono<PopupManager>.instance.mPopUpQuestionPrestige.gameObject.SetActive(false);
 		
+		Singleton<SaveGameManager>.instance.CollectInfoToSave();
 		Singleton<SaveGameManager>.instance.SaveGame();
 
 		RefreshUI();

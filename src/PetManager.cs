@@ -93,7 +93,7 @@ public class PetManager : SingletonMono<PetManager>
     public void Init()
     {
         // load save game files
-        if (SaveGameManager.instance.mSGPets == "" && SaveGameManager.instance.mSGCurrentPetID == 0)
+        if (SaveGameManager.instance.mSGPets == "" && SaveGameManager.instance.mSGCurrentPetID == -1)
         {
             // new game
             PetInfo testPet = new PetInfo(0, 0);

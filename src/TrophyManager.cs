@@ -28,10 +28,10 @@ public class TrophyManager : Singleton<TrophyManager> {
 				t.mCurrentValue				= long.Parse(mToken.Split('-')[1]);
 				t.mCurrentLvl				= int.Parse(mToken.Split('-')[2]);
 				t.mCurrentReward			= int.Parse(mToken.Split('-')[3]);
+			}
 
-				if (configTrophies[i].TYPE_TROPHY == "PRESTIGE" && SingletonMono<Gameplay>.instance.NumPrestige == -1) {
-					SingletonMono<Gameplay>.instance.NumPrestige = (int)t.mCurrentValue;
-				}
+			if (configTrophies[i].TYPE_TROPHY == "PRESTIGE" && SingletonMono<Gameplay>.instance.NumPrestige == -1) {
+				SingletonMono<Gameplay>.instance.NumPrestige = (int)t.mCurrentValue;
 			}
 
 			m_trophyRecords.Add(configTrophies[i].TYPE_TROPHY, t);

@@ -3,16 +3,10 @@ using System;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { Android = 11 }
-
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
-		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static string version => "1.0";
-		public static string persistentDataPath => Engine.SaveFolder;
 
 		/// <summary>Reachable when a game server is set (Engine.ServerAddress), as every web request goes there.</summary>
 		public static NetworkReachability internetReachability =>

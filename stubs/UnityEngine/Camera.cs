@@ -28,12 +28,5 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, c.z + p.z);
 		}
-
-		public Vector3 WorldToScreenPoint(Vector3 w)
-		{
-			float unit = orthographicSize / (Screen.height / 2f);
-			Vector3 c = transform.position;
-			return new Vector3((w.x - c.x) / unit + Screen.width / 2f, (w.y - c.y) / unit + Screen.height / 2f, w.z - c.z);
-		}
 	}
 }

@@ -6,6 +6,7 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		[NonSerialized] internal GameObject gameObjectField;
+		[NonSerialized] internal long serial;
 
 		public GameObject gameObject => gameObjectField;
 		public Transform transform => gameObjectField?.transform;
@@ -18,25 +19,13 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) => gameObjectField.GetComponent(type);
 		public T GetComponent<T>() => gameObjectField.GetComponent<T>();
-		public Component GetComponent(string type) => gameObjectField.GetComponent(type);
 		public Component[] GetComponents(Type type) => gameObjectField.GetComponents(type);
 		public T[] GetComponents<T>() => gameObjectField.GetComponents<T>();
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) => gameObjectField.GetComponentInChildren(type, includeInactive);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObjectField.GetComponentInChildren<T>(includeInactive);
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => gameObjectField.GetComponentsInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectField.GetComponentsInChildren<T>(includeInactive);
-		public Component GetComponentInParent(Type type) => gameObjectField.GetComponentInParent(type);
-		public T GetComponentInParent<T>() => gameObjectField.GetComponentInParent<T>();
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObjectField.GetComponentsInParent<T>(includeInactive);
 
-		public void SendMessage(string methodName) => gameObjectField.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => gameObjectField.SendMessage(methodName, value);
-		public void SendMessage(string methodName, SendMessageOptions options) => gameObjectField.SendMessage(methodName, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObjectField.SendMessage(methodName, value, options);
-		public void BroadcastMessage(string methodName) => gameObjectField.BroadcastMessage(methodName);
-		public void BroadcastMessage(string methodName, object parameter) => gameObjectField.BroadcastMessage(methodName, parameter);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => gameObjectField.BroadcastMessage(methodName, options);
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => gameObjectField.BroadcastMessage(methodName, parameter, options);
 	}
 
 	public class Behaviour : Component

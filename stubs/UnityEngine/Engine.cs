@@ -11,6 +11,12 @@ namespace UnityEngine
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		// Scene components by exact type, in creation order (Transforms are not kept).
+		static readonly Dictionary<Type, List<Component>> byType = new Dictionary<Type, List<Component>>();
+		// Behaviours that wait for Start, and those with Update / LateUpdate; the destroyed drop out lazily.
+		static readonly List<MonoBehaviour> toStart = new List<MonoBehaviour>();
+		static readonly List<MonoBehaviour> updaters = new List<MonoBehaviour>();
+		static readonly List<MonoBehaviour> lateUpdaters = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<(Object obj, float due)> destroyQueue = new List<(Object, float)>();
@@ -54,9 +60,6 @@ namespace UnityEngine
 
 		internal static void Show(TextWriter w) => OnShow?.Invoke(w);
 
-		/// <summary>The name of the scene loaded last (null for one loaded by LoadScene(Action)).</summary>
-		public static string SceneName { get; private set; }
-
 		// ---- registry ----
 
 		static long serial;
@@ -69,7 +72,22 @@ namespace UnityEngine
 
 		internal static void Register(Component c)
 		{
-			if (c is MonoBehaviour mb) behaviours.Add(mb);
+			c.serial = ++serial;
+			if (!byType.TryGetValue(c.GetType(), out List<Component> list)) byType[c.GetType()] = list = new List<Component>();
+			list.Add(c);
+			if (!(c is MonoBehaviour mb)) return;
+			behaviours.Add(mb);
+			bool update = Messages.Find(mb.GetType(), "Update") != null, late = Messages.Find(mb.GetType(), "LateUpdate") != null;
+			if (update) updaters.Add(mb);
+			if (late) lateUpdaters.Add(mb);
+			if (update || late || Messages.Find(mb.GetType(), "Start") != null) toStart.Add(mb);
+			else mb.started = true;
+		}
+
+		static void Unregister(Component c)
+		{
+			byType[c.GetType()].Remove(c);
+			if (c is MonoBehaviour mb) behaviours.Remove(mb);
 		}
 
 		internal static IEnumerable<GameObject> LiveObjects()
@@ -77,18 +95,26 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray()) if (!g.destroyed && !g.isAsset) yield return g;
 		}
 
-		/// <summary>Scene objects of a type (GameObject or component) on active objects, in creation order.</summary>
+		/// <summary>Scene objects of a type (GameObject or component, not Transform) on active objects, in creation order.</summary>
 		internal static List<Object> Live(Type type, bool includeInactive)
 		{
 			var list = new List<Object>();
-			foreach (GameObject g in LiveObjects())
+			if (type.IsAssignableFrom(typeof(GameObject)))
+				foreach (GameObject g in LiveObjects()) if (includeInactive || g.activeInHierarchy) list.Add(g);
+			int kinds = 0;
+			foreach (var pair in byType)
 			{
-				if (!includeInactive && !g.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(g)) list.Add(g);
-				foreach (Component c in g.components) if (type.IsInstanceOfType(c)) list.Add(c);
+				if (!type.IsAssignableFrom(pair.Key)) continue;
+				kinds++;
+				foreach (Component c in pair.Value)
+					if (!c.destroyed && (includeInactive || c.gameObject.activeInHierarchy)) list.Add(c);
 			}
+			if (kinds > 1 || list.Count > 0 && list[0] is GameObject)
+				list.Sort((a, b) => Serial(a).CompareTo(Serial(b)));
 			return list;
 		}
+
+		static long Serial(Object o) => o is GameObject g ? g.serial : ((Component)o).serial;
 
 		// ---- messages on activation ----
 
@@ -198,8 +224,8 @@ namespace UnityEngine
 				if (mb.awoken) Messages.Send(mb, "OnDestroy");
 				StopRoutines(mb);
 				invokes.RemoveAll(i => i.owner == mb);
-				behaviours.Remove(mb);
 			}
+			if (!(c is Transform)) Unregister(c);
 			c.destroyed = true;
 		}
 
@@ -223,7 +249,6 @@ namespace UnityEngine
 		{
 			if (!scenes.TryGetValue(name, out Action build))
 				throw new ArgumentException("Scene '" + name + "' is not registered (Engine.RegisterScene).");
-			SceneName = name;
 			LoadScene(build);
 		}
 
@@ -251,7 +276,7 @@ namespace UnityEngine
 			g.isAsset = true;
 			objects.Remove(g);
 			assets.Add(g);
-			foreach (Component c in g.components) if (c is MonoBehaviour mb) behaviours.Remove(mb);
+			foreach (Component c in g.components) if (!(c is Transform)) Unregister(c);
 			foreach (Transform t in g.transform.children) MarkAsset(t.gameObject);
 		}
 
@@ -274,14 +299,16 @@ namespace UnityEngine
 				op.isDone = true;
 			}
 
-			MonoBehaviour[] all = behaviours.ToArray();
-			foreach (MonoBehaviour mb in all)
+			MonoBehaviour[] starting = toStart.ToArray();
+			foreach (MonoBehaviour mb in starting)
 			{
-				if (mb.destroyed || mb.started || !mb.awoken || !mb.isActiveAndEnabled) continue;
+				if (mb.destroyed || mb.started || mb.gameObject.isAsset || !mb.awoken || !mb.isActiveAndEnabled) continue;
 				mb.started = true;
 				Messages.Send(mb, "Start");
 			}
-			Each(all, "Update");
+			// Only those started leave the list: one hidden by another's Start waits until it is shown.
+			toStart.RemoveAll(mb => mb.destroyed || mb.gameObject.isAsset || mb.started);
+			Each(updaters, "Update");
 
 			foreach (Coroutine co in coroutines.ToArray()) if (co.Ready()) co.Advance();
 			foreach (Invocation inv in invokes.ToArray())
@@ -293,7 +320,7 @@ namespace UnityEngine
 					Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
 			}
 
-			Each(behaviours.ToArray(), "LateUpdate");
+			Each(lateUpdaters, "LateUpdate");
 			Physics2D.Step();
 
 			foreach (var entry in destroyQueue.ToArray())
@@ -305,9 +332,10 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		static void Each(MonoBehaviour[] list, string message)
+		static void Each(List<MonoBehaviour> list, string message)
 		{
-			foreach (MonoBehaviour mb in list)
+			list.RemoveAll(mb => mb.destroyed || mb.gameObject.isAsset);
+			foreach (MonoBehaviour mb in list.ToArray())
 				if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Messages.Send(mb, message);
 		}
 
@@ -327,11 +355,17 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			foreach (GameObject g in objects.ToArray())
+				if (!g.destroyed && g.transform.parent == null && !g.isAsset) DestroyNow(g);
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			foreach (GameObject g in assets) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear();
 			assets.Clear();
 			behaviours.Clear();
+			byType.Clear();
+			toStart.Clear();
+			updaters.Clear();
+			lateUpdaters.Clear();
 			coroutines.Clear();
 			invokes.Clear();
 			destroyQueue.Clear();
@@ -339,7 +373,6 @@ namespace UnityEngine
 			prefabs.Clear();
 			pendingLoad = null;
 			holdDepth = 0;
-			SceneName = null;
 			Application.quitRequested = false;
 			Physics2D.contacts.Clear();
 			Time.Reset();

@@ -51,8 +51,6 @@ namespace UnityEngine
 		}
 
 		public static Touch[] touches => (Touch[])frameTouches.Clone();
-		public static int touchCount => frameTouches.Length;
-		public static Touch GetTouch(int index) => frameTouches[index];
 		public static bool GetKeyDown(KeyCode key) => frameKeys.Contains(key);
 	}
 }

@@ -72,21 +72,6 @@ namespace UnityEngine
 				(float)(cx * cy * cz + sx * sy * sz));
 		}
 
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				double sinx = 2 * (w * x - y * z);
-				double ex = Math.Abs(sinx) >= 1 ? Math.CopySign(Math.PI / 2, sinx) : Math.Asin(sinx);
-				double ey = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
-				double ez = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
-				return new Vector3(Deg(ex), Deg(ey), Deg(ez));
-			}
-		}
-
-		static float Deg(double a) { float d = (float)(a * 180.0 / Math.PI); return d < 0 ? d + 360 : d; }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
 			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,

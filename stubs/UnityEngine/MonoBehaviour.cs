@@ -11,7 +11,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken;
 		[NonSerialized] internal bool started;
 
-
+		/// <summary>Runs the routine at once to its first yield, then each frame after Update; it stops when the object is deactivated or destroyed.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
@@ -26,33 +26,11 @@ namespace UnityEngine
 			return co;
 		}
 
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Messages.Find(GetType(), methodName);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-			Coroutine co = StartCoroutine(routine);
-			if (co != null) co.methodName = methodName;
-			return co;
-		}
-
-		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.Stop(); }
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in Engine.coroutines.ToArray()) if (c.owner == this && c.Root == routine) c.Stop();
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in Engine.coroutines.ToArray()) if (c.owner == this && c.methodName == methodName) c.Stop();
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Engine.coroutines.ToArray()) if (c.owner == this) c.Stop();
+			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
 
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = 0 });
@@ -60,14 +38,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
 
 		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
-
-		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-
-		public bool IsInvoking() => Engine.invokes.Exists(i => i.owner == this);
-
-		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == this && i.method == methodName);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class YieldInstruction { }
@@ -97,15 +67,12 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress => isDone ? 1f : 0f;
 	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
-		internal string methodName;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal IEnumerator Root;
 		object wait;
 		int readyFrame;
 		float resumeTime;
@@ -114,7 +81,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			Root = routine;
 			stack.Push(routine);
 		}
 
@@ -178,15 +144,12 @@ namespace UnityEngine
 
 		internal static MethodInfo Find(Type type, string name)
 		{
-			lock (cache)
-			{
-				if (cache.TryGetValue((type, name), out MethodInfo m)) return m;
-				for (Type t = type; t != null && m == null; t = t.BaseType)
-					foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (mi.Name == name && mi.GetParameters().Length <= 1 && !mi.ContainsGenericParameters) { m = mi; if (mi.GetParameters().Length == 0) break; }
-				cache[(type, name)] = m;
-				return m;
-			}
+			if (cache.TryGetValue((type, name), out MethodInfo m)) return m;
+			for (Type t = type; t != null && m == null; t = t.BaseType)
+				foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (mi.Name == name && mi.GetParameters().Length <= 1 && !mi.ContainsGenericParameters) { m = mi; if (mi.GetParameters().Length == 0) break; }
+			cache[(type, name)] = m;
+			return m;
 		}
 
 		/// <summary>Calls the message on the component if it has it; false when it has none.</summary>

@@ -6,7 +6,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-
 	public class Object
 	{
 		[NonSerialized] string objName = "";
@@ -20,7 +19,6 @@ namespace UnityEngine
 
 		internal virtual string NameOf() => objName;
 		internal virtual void SetName(string n) { objName = n; }
-
 
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
@@ -42,16 +40,10 @@ namespace UnityEngine
 
 		// ---- Instantiate ----
 
-		public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-		public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, true, position, rotation);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, true, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null, null);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays, null, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, true, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, true, position, rotation);
+		public static Object Instantiate(Object original) => Cloner.Clone(original, null, null);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, position, rotation);
+		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, position, rotation);
 
 		// ---- Destroy ----
 
@@ -79,9 +71,8 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
+		/// <summary>The scene's objects of the type on active objects, in creation order.</summary>
 		public static Object[] FindObjectsOfType(Type type) => Engine.Live(type, false).ToArray();
-
-		public static T[] FindObjectsOfType<T>() where T : Object => Engine.Live(typeof(T), false).ConvertAll(o => (T)o).ToArray();
 	}
 
 	/// <summary>Deep copy of an object tree, as Unity's Instantiate.</summary>
@@ -89,16 +80,12 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-		internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+		/// <summary>Copies the object tree of the original (a GameObject or a component's object) as a new root, at the original's place or the one given.</summary>
+		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
-			if (srcGo == null)
-			{
-				Object copy = (Object)MemberwiseCopy(original);
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			if (srcGo == null) throw new NotSupportedException("Instantiate of " + original.GetType().Name + " is not part of this stand-in.");
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			Engine.holdDepth++;
 			GameObject root;
@@ -108,24 +95,10 @@ namespace UnityEngine
 				foreach (var pair in map)
 					if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
 				root.name = srcGo.name + "(Clone)";
-				Transform t = root.transform;
-				if (!position.HasValue && parent == null)
-				{
-					Transform st = srcGo.transform;
-					t.position = st.position;
-					t.rotation = st.rotation;
-					t.localScale = st.lossyScale;
-				}
-				else if (position.HasValue)
-				{
-					t.SetParent(parent, false);
-					t.position = position.Value;
-					t.rotation = rotation.Value;
-				}
-				else if (parent != null)
-				{
-					t.SetParent(parent, worldStays);
-				}
+				Transform t = root.transform, st = srcGo.transform;
+				t.position = position ?? st.position;
+				t.rotation = rotation ?? st.rotation;
+				t.localScale = st.lossyScale;
 			}
 			finally { Engine.holdDepth--; }
 			if (Engine.holdDepth == 0) Engine.Activate(root);
@@ -142,10 +115,8 @@ namespace UnityEngine
 			{
 				if (c is Transform st)
 				{
-					Transform dt = go.transform;
-					if (st is RectTransform && !(dt is RectTransform)) dt = go.UseRectTransform();
-					map[st] = dt;
-					CopyFields(st, dt, map);
+					map[st] = go.transform;
+					CopyFields(st, go.transform, map);
 					continue;
 				}
 				Component copy = go.AddComponentRaw(c.GetType());
@@ -159,29 +130,24 @@ namespace UnityEngine
 			return go;
 		}
 
-		static object MemberwiseCopy(object o) => typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null);
-
 		static bool IsEngineType(Type t) => t.Assembly == typeof(Object).Assembly && t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
 
 		/// <summary>The fields Unity serialises: public or [SerializeField], not static/readonly/[NonSerialized]; for the engine's own types every field not [NonSerialized].</summary>
 		static FieldInfo[] Fields(Type type)
 		{
-			lock (fieldCache)
+			if (fieldCache.TryGetValue(type, out var cached)) return cached;
+			var list = new List<FieldInfo>();
+			for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 			{
-				if (fieldCache.TryGetValue(type, out var cached)) return cached;
-				var list = new List<FieldInfo>();
-				for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					{
-						if (f.IsInitOnly || f.IsNotSerialized) continue;
-						if (!IsEngineType(t) && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-						if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-						list.Add(f);
-					}
+					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+					if (!IsEngineType(t) && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					list.Add(f);
 				}
-				return fieldCache[type] = list.ToArray();
 			}
+			return fieldCache[type] = list.ToArray();
 		}
 
 		static void CopyFields(object src, object dst, Dictionary<object, object> map)
@@ -189,11 +155,12 @@ namespace UnityEngine
 			foreach (FieldInfo f in Fields(src.GetType()))
 			{
 				object v = f.GetValue(src);
-				if (TryCopyValue(v, f.FieldType, map, out object copy)) f.SetValue(dst, copy);
+				if (TryCopyValue(v, map, out object copy)) f.SetValue(dst, copy);
 			}
 		}
 
-		static bool TryCopyValue(object v, Type declared, Dictionary<object, object> map, out object copy)
+		/// <summary>The copy of a serialised value: references into the copied tree remapped, arrays, lists and [Serializable] classes copied; false for what Unity does not serialise.</summary>
+		static bool TryCopyValue(object v, Dictionary<object, object> map, out object copy)
 		{
 			copy = v;
 			if (v == null) return true;
@@ -211,7 +178,7 @@ namespace UnityEngine
 				var arr = Array.CreateInstance(t.GetElementType(), src.Length);
 				for (int i = 0; i < src.Length; i++)
 				{
-					if (!TryCopyValue(src.GetValue(i), t.GetElementType(), map, out object e)) return false;
+					if (!TryCopyValue(src.GetValue(i), map, out object e)) return false;
 					arr.SetValue(e, i);
 				}
 				copy = arr;
@@ -223,13 +190,13 @@ namespace UnityEngine
 				var list = (IList)Activator.CreateInstance(t);
 				foreach (object item in src)
 				{
-					if (!TryCopyValue(item, t.GetGenericArguments()[0], map, out object e)) return false;
+					if (!TryCopyValue(item, map, out object e)) return false;
 					list.Add(e);
 				}
 				copy = list;
 				return true;
 			}
-			if (t.IsClass && t.GetCustomAttribute<SerializableAttribute>() != null && !(v is Delegate) && !(v is IDictionary))
+			if (t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && !(v is Delegate) && !(v is IDictionary))
 			{
 				object c = Activator.CreateInstance(t, true);
 				CopyFields(v, c, map);

@@ -27,7 +27,7 @@ namespace UnityEngine
 	{
 		public Vector2 offset;
 
-		internal Rigidbody2D Body => GetComponentInParent<Rigidbody2D>();
+		internal Rigidbody2D Body => GetComponent<Rigidbody2D>();
 
 		internal Vector2 Center
 		{
@@ -121,7 +121,7 @@ namespace UnityEngine
 				Vector2 move = rb.velocity * dt;
 				rb.transform.position += new Vector3(move.x, move.y, 0);
 
-				foreach (Collider2D own in rb.GetComponentsInChildren<Collider2D>())
+				foreach (Collider2D own in rb.GetComponents<Collider2D>())
 				{
 					if (!own.enabled || own.Body != rb) continue;
 					foreach (Collider2D g in ground)

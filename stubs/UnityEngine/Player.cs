@@ -52,6 +52,10 @@ namespace UnityEngine
 					}
 				}
 				output.Flush();
+				if (Application.quitRequested)
+				{
+					return;
+				}
 			}
 		}
 
@@ -128,6 +132,11 @@ namespace UnityEngine
 				case "resume":
 					Engine.SendToAll("OnApplicationPause", command == "pause");
 					Engine.SendToAll("OnApplicationFocus", command == "resume");
+					if (command == "pause")
+					{
+						// The phone's player writes the preferences when the app goes to the background.
+						PlayerPrefs.Save();
+					}
 					Engine.Step();
 					return null;
 				default:
@@ -173,6 +182,11 @@ namespace UnityEngine
 				return "no public method " + typeName + "." + methodName + (argCount == 0 ? "()" : "(arg)");
 			}
 			List<Component> found = Object.FindObjectsOfType(type).OfType<Component>().Where(IsActive).ToList();
+			if (found.Count == 0)
+			{
+				// A wired button reaches its target even on a hidden object (a popup's own open method).
+				found = Engine.Live(type, true).OfType<Component>().ToList();
+			}
 			if (index >= found.Count)
 			{
 				return "no active " + typeName + "#" + index + " (" + found.Count + " found)";

@@ -49,7 +49,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) => Data[key] = "s:" + value;
 
 		public static bool HasKey(string key) => Data.ContainsKey(key);
-		public static void DeleteKey(string key) => Data.Remove(key);
 		public static void DeleteAll() => Data.Clear();
 
 		public static void Save()

@@ -1,11 +1,10 @@
-// Stand-in for UnityEngine.Transform and RectTransform: the object hierarchy and positions.
+// Stand-in for UnityEngine.Transform: the object hierarchy and positions.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[NonSerialized] internal Transform parentField;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -14,20 +13,6 @@ namespace UnityEngine
 		Vector3 localScaleField = Vector3.one;
 
 		internal Transform() { }
-
-		/// <summary>Hands the hierarchy and values over to the RectTransform that replaces this one.</summary>
-		internal void MoveTo(Transform t)
-		{
-			t.localPositionField = localPositionField;
-			t.localRotationField = localRotationField;
-			t.localScaleField = localScaleField;
-			t.parentField = parentField;
-			t.children = children;
-			if (parentField != null) parentField.children[parentField.children.IndexOf(this)] = t;
-			foreach (Transform c in children) c.parentField = t;
-			children = new List<Transform>();
-			parentField = null;
-		}
 
 		public Transform parent
 		{
@@ -61,42 +46,20 @@ namespace UnityEngine
 
 		static float Div(float a, float b) => b == 0 ? a : a / b;
 
-		public Transform root { get { Transform t = this; while (t.parentField != null) t = t.parentField; return t; } }
+		internal Transform root { get { Transform t = this; while (t.parentField != null) t = t.parentField; return t; } }
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
-		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (string part in n.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
-				if (next == null) return null;
-				t = next;
-			}
-			return t;
-		}
 
 
-		internal string Path() => parentField == null ? name : parentField.Path() + "/" + name;
-
-		public int GetSiblingIndex() => parentField == null ? 0 : parentField.children.IndexOf(this);
-
-		public void SetSiblingIndex(int index)
+		public void SetAsLastSibling()
 		{
 			if (parentField == null) return;
-			List<Transform> list = parentField.children;
-			list.Remove(this);
-			list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
+			parentField.children.Remove(this);
+			parentField.children.Add(this);
 		}
-
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
 
 		public Vector3 localPosition { get => localPositionField; set => localPositionField = value; }
-		public Quaternion localRotation { get => localRotationField; set => localRotationField = value; }
 		public Vector3 localScale { get => localScaleField; set => localScaleField = value; }
 
 		public Vector3 lossyScale
@@ -133,24 +96,5 @@ namespace UnityEngine
 
 
 		public void Rotate(float x, float y, float z) => localRotationField = localRotationField * Quaternion.Euler(x, y, z);
-	}
-
-	/// <summary>UI layout values are kept as data; anchoredPosition is the local position.</summary>
-	public sealed class RectTransform : Transform
-	{
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
-		public Vector2 pivot = new Vector2(0.5f, 0.5f);
-		public Vector2 sizeDelta = new Vector2(100, 100);
-
-		internal RectTransform() { }
-
-		public Vector2 anchoredPosition
-		{
-			get => localPosition;
-			set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-		}
-
-
 	}
 }
