@@ -7,47 +7,19 @@ using Xunit;
 /// <summary>The dungeon, the daily reward calendar, the daily missions and the wish wheel.</summary>
 public class DailyTests
 {
-	/// <summary>A fresh game past the story, with the changelog and the day's calendar closed.</summary>
-	static string Start()
-	{
-		string dir = TestGame.StartPastTutorial();
-		TestGame.Play("key escape;key escape");
-		return dir;
-	}
-
-	static void ToMap(int map)
-	{
-		while (SingletonMono<Gameplay>.instance.Map < map)
-		{
-			TestGame.Play("press Gameplay.GoToNewMap");
-		}
-	}
-
 	static GoldManager Gold { get { return SingletonMono<GoldManager>.instance; } }
 	static DungeonManager Dungeon { get { return Singleton<DungeonManager>.instance; } }
 	static bool DungeonBtn { get { return SingletonMono<CanvasManager>.instance.mDungeonBtn.gameObject.activeSelf; } }
-
-	/// <summary>Quits, lets the save say what the test needs, and starts again on it.</summary>
-	static void Restart(string dir, Action editSave = null)
-	{
-		TestGame.Play("quit");
-		if (editSave != null)
-		{
-			editSave();
-			PlayerPrefs.Save();
-		}
-		TestGame.Start(dir);
-	}
 
 	// ---- Dungeon ----
 
 	[Fact]
 	public void DungeonOpensAtMap40AndItsBossPaysTheDaysDiamonds()
 	{
-		Start();
-		ToMap(39);
+		TestGame.StartPlaying();
+		TestGame.ToMap(39);
 		Assert.False(DungeonBtn);
-		ToMap(40);
+		TestGame.ToMap(40);
 		Assert.True(DungeonBtn);
 
 		string shown = TestGame.Play("press PopUpInfoDungeon.OnDungeonBtn;wait 1;show");
@@ -73,8 +45,8 @@ public class DailyTests
 	[Fact]
 	public void ClearingHellLocksTheDungeonForADayAlsoAfterARestart()
 	{
-		string dir = Start();
-		ToMap(40);
+		string dir = TestGame.StartPlaying();
+		TestGame.ToMap(40);
 		Dungeon.mDungeonMode = 2;
 		Dungeon.mDungeonBossHP = new TapOrcNumber(1);
 		string shown = TestGame.Play("press PopUpInfoDungeon.OnDungeonBtn;click mFightBtn;tap 540 900;wait 1;show");
@@ -84,7 +56,7 @@ public class DailyTests
 		Assert.Equal(0, Dungeon.mDungeonMode);
 		Assert.False(DungeonBtn);
 
-		Restart(dir);
+		TestGame.Restart(dir);
 		Assert.Equal(1, Dungeon.mCurrentDay);
 		Assert.False(DungeonBtn);
 	}
@@ -92,9 +64,9 @@ public class DailyTests
 	[Fact]
 	public void DaysAwayAdvanceTheDungeonDayOnceWhenTheDayWasBegun()
 	{
-		string dir = Start();
-		ToMap(40);
-		Restart(dir, () =>
+		string dir = TestGame.StartPlaying();
+		TestGame.ToMap(40);
+		TestGame.Restart(dir, () =>
 		{
 			PlayerPrefs.SetString("SG_DUNGEON_TIME", DateTime.Now.AddDays(-3).ToString());
 			PlayerPrefs.SetInt("SG_DUNGEON_DAY", 2);
@@ -105,7 +77,7 @@ public class DailyTests
 		Assert.True(DungeonBtn);
 
 		// Days away with no mode cleared keep the day.
-		Restart(dir, () => PlayerPrefs.SetString("SG_DUNGEON_TIME", DateTime.Now.AddDays(-2).ToString()));
+		TestGame.Restart(dir, () => PlayerPrefs.SetString("SG_DUNGEON_TIME", DateTime.Now.AddDays(-2).ToString()));
 		Assert.Equal(3, Dungeon.mCurrentDay);
 	}
 
@@ -123,14 +95,14 @@ public class DailyTests
 		Assert.DoesNotContain("popup: PopUpDailyReward", shown);
 		Assert.Equal(rain.ToString(), Gold.CurrentGold.ToString());
 
-		Restart(dir);
+		TestGame.Restart(dir);
 		PopUpDailyReward popup = SingletonMono<PopupManager>.instance.mPopUpDailyReward;
 		Assert.False(popup.gameObject.activeSelf);
 		Assert.True(popup.mCollectedImage[0].activeSelf);
 		Assert.False(popup.mCollectedImage[1].activeSelf);
 
 		// A day later the next day's 10 diamonds.
-		Restart(dir, () => PlayerPrefs.SetString("SG_DAILY_REWARD_TIME", DateTime.Now.AddHours(-25).ToString()));
+		TestGame.Restart(dir, () => PlayerPrefs.SetString("SG_DAILY_REWARD_TIME", DateTime.Now.AddHours(-25).ToString()));
 		shown = TestGame.Play("show");
 		Assert.Contains("popup: PopUpDailyReward", shown);
 		TestGame.Play("click mCollectBtn;wait 1");
@@ -141,7 +113,7 @@ public class DailyTests
 	public void CalendarEndsAfterTwentyDays()
 	{
 		string dir = TestGame.StartPastTutorial();
-		Restart(dir, () => PlayerPrefs.SetInt("SG_DAILY_REWARD_DAY", 20));
+		TestGame.Restart(dir, () => PlayerPrefs.SetInt("SG_DAILY_REWARD_DAY", 20));
 		Assert.False(SingletonMono<PopupManager>.instance.mPopUpDailyReward.gameObject.activeSelf);
 	}
 
@@ -155,7 +127,7 @@ public class DailyTests
 	[Fact]
 	public void ThreeHundredTapsCompleteTheTapMissionAndItsRewardPaysGold()
 	{
-		Start();
+		TestGame.StartPlaying();
 		for (int i = 0; i < 300; i++)
 		{
 			TestGame.Play("tap 100 100");
@@ -180,7 +152,7 @@ public class DailyTests
 	[Fact]
 	public void FourClaimedMissionsCompleteTheLastOneAndANewDayStartsOver()
 	{
-		string dir = Start();
+		string dir = TestGame.StartPlaying();
 		PopUpDailyMissionManager missions = SingletonMono<PopupManager>.instance.popUpDailyMissionManager;
 		int[] targets = { 300, 3, 20, 3 };
 		for (int id = 0; id < targets.Length; id++)
@@ -200,7 +172,7 @@ public class DailyTests
 		Assert.Equal(-1, Mission(0));
 		Assert.Equal(0, Mission(4));
 
-		Restart(dir, () => PlayerPrefs.SetInt("MonthSAVEDAILYMISSION", DateTime.Now.Month % 12 + 1));
+		TestGame.Restart(dir, () => PlayerPrefs.SetInt("MonthSAVEDAILYMISSION", DateTime.Now.Month % 12 + 1));
 		Assert.Equal(0, Mission(0));
 		Assert.Equal(0, Mission(5));
 	}
@@ -215,7 +187,7 @@ public class DailyTests
 	[Fact]
 	public void FreeDailyWishPaysARewardFromTheWheel()
 	{
-		Start();
+		TestGame.StartPlaying();
 		Assert.True(SingletonMono<CanvasManager>.instance.iconNewWish.activeSelf);
 		string shown = TestGame.Play("press UIWish.OpenWish;show");
 		Assert.Contains("popup: UIWish", shown);
@@ -230,7 +202,7 @@ public class DailyTests
 	[Fact]
 	public void AfterTheFreeWishASpinCostsTenDiamondsOrAVideo()
 	{
-		Start();
+		TestGame.StartPlaying();
 		TestGame.Play("press UIWish.OpenWish;press UIWish.BtnWishClick;wait 6");
 		Gold.PayDiamond(Gold.CurrentDiamond);
 

@@ -8,35 +8,8 @@ using Xunit;
 /// <summary>The fairy and its treasure, the video offer, and the pets.</summary>
 public class FairyPetTests
 {
-	/// <summary>A fresh game past the story, with the changelog and the day's calendar closed.</summary>
-	static string Start()
-	{
-		string dir = TestGame.StartPastTutorial();
-		TestGame.Play("key escape;key escape");
-		return dir;
-	}
-
-	static void ToMap(int map)
-	{
-		while (SingletonMono<Gameplay>.instance.Map < map)
-		{
-			TestGame.Play("press Gameplay.GoToNewMap");
-		}
-	}
-
 	static GoldManager Gold { get { return SingletonMono<GoldManager>.instance; } }
 	static PetManager Pets { get { return SingletonMono<PetManager>.instance; } }
-
-	/// <summary>The tap command on the screen point of a world position.</summary>
-	static string TapAt(Vector3 world)
-	{
-		Camera cam = Camera.main;
-		float unit = cam.orthographicSize / (Screen.height / 2f);
-		int x = (int)(Screen.width / 2f + (world.x - cam.transform.position.x) / unit);
-		int y = (int)(Screen.height / 2f + (world.y - cam.transform.position.y) / unit);
-		Assert.InRange(y, 0, Screen.height);
-		return "tap " + x + " " + y;
-	}
 
 	static int Fairies()
 	{
@@ -48,8 +21,8 @@ public class FairyPetTests
 	[Fact]
 	public void FairyFromMap10DropsATreasureThatPaysAReward()
 	{
-		Start();
-		ToMap(10);
+		TestGame.StartPlaying();
+		TestGame.ToMap(10);
 		TestGame.Play("wait 40.5");
 		FairyController fairy = TestGame.Find<FairyController>();
 		Assert.NotNull(fairy);
@@ -60,7 +33,7 @@ public class FairyPetTests
 		}
 		string wallet = Gold.CurrentGold + "/" + Gold.CurrentDiamond;
 
-		string shown = TestGame.Play(TapAt(fairy.transform.position) + ";wait 2;show");
+		string shown = TestGame.Play(TestGame.TapAt(fairy.transform.position) + ";wait 2;show");
 		Assert.Equal(1, Singleton<GameParameter>.instance.mTotalTreasureOpened);
 		Assert.Equal(1, Singleton<SaveGameManager>.instance.getCurActionMission((int)DailyMissionManager.ActionDLMission.TAP_FAIRY));
 		// Gold, a diamond, the video offer or a skill.
@@ -75,12 +48,12 @@ public class FairyPetTests
 	[Fact]
 	public void NoFairyBeforeMap10AndTwoAfterTheDungeonsFairyReward()
 	{
-		Start();
-		ToMap(9);
+		TestGame.StartPlaying();
+		TestGame.ToMap(9);
 		TestGame.Play("wait 41");
 		Assert.Equal(0, Fairies());
 
-		ToMap(10);
+		TestGame.ToMap(10);
 		Singleton<DungeonManager>.instance.mCurrentDay = 2;
 		Singleton<DungeonManager>.instance.InitAndShowPopupReward();
 		string shown = TestGame.Play("show");
@@ -92,8 +65,8 @@ public class FairyPetTests
 	[Fact]
 	public void VideoOfferPaysFiftyTimesAfterTheVideoAndOnceWithout()
 	{
-		Start();
-		ToMap(10);
+		TestGame.StartPlaying();
+		TestGame.ToMap(10);
 		TapOrcNumber once = new TapOrcNumber(SingletonMono<FairyManager>.instance.GetGoldVideoFairy(1));
 		string shown = TestGame.Play("press PopUpQuestionVideo.ActivePopUp true;show");
 		Assert.Contains("popUpQuestionVideo/txtGoldNormal: + " + once + " Gold", shown);
@@ -115,7 +88,7 @@ public class FairyPetTests
 	[Fact]
 	public void NewGameHasTheStarterPetToEquipAndAnEggHatchesAnother()
 	{
-		Start();
+		TestGame.StartPlaying();
 		string shown = TestGame.Play("click mPetTabBtn;wait 1;show");
 		Assert.Contains("mUIPetElementPrefab(Clone)/mNameTxt: Dragy", shown);
 		Assert.Contains("mUIPetExtraSlotPet/mCurrentNumSlotTxt: Current: 3 SLOT", shown);
@@ -141,7 +114,7 @@ public class FairyPetTests
 	[Fact]
 	public void SummonsStopAtFullSlotsOrShortDiamondsAndSlotsCostDiamonds()
 	{
-		Start();
+		TestGame.StartPlaying();
 		Pets.AddNormalEgg(3);
 		Pets.AddLegendEgg(1);
 		string shown = TestGame.Play("click mPetTabBtn;click mRowBtn;click mNormalBtn;wait 4;key escape;click mNormalBtn;wait 4;key escape;click mNormalBtn;show");
@@ -173,7 +146,7 @@ public class FairyPetTests
 	[Fact]
 	public void SellingAnEarlierPetKeepsTheEquippedOneAcrossARestart()
 	{
-		string dir = Start();
+		string dir = TestGame.StartPlaying();
 		Pets.AddNormalEgg(1);
 		TestGame.Play("click mPetTabBtn;click mRowBtn;click mNormalBtn;wait 4;key escape;key escape");
 		Pets.EquipPet(1);
@@ -200,21 +173,15 @@ public class FairyPetTests
 		string saved = Pets.GetSaveString();
 		Assert.Single(saved.Split("PrefabID").Skip(1));
 
-		Restart(dir);
+		TestGame.Restart(dir);
 		Assert.Equal(0, Pets.CurrentPetID);
 		Assert.Equal(saved, Pets.GetSaveString());
-	}
-
-	static void Restart(string dir)
-	{
-		TestGame.Play("quit");
-		TestGame.Start(dir);
 	}
 
 	[Fact]
 	public void PassivePetSkillFiresEachCooldownAndAnActiveOneWaitsForItsButton()
 	{
-		Start();
+		TestGame.StartPlaying();
 		PetSkillBtn btn = Pets.mSkillBtns[0];
 		btn.gameObject.SetActive(true);
 		GameObject pet = new GameObject("pet");

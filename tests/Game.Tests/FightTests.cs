@@ -29,15 +29,6 @@ public class FightTests
 		return TestGame.Play(cmds + ";show");
 	}
 
-	static string TapAt(Vector3 world)
-	{
-		Camera cam = Camera.main;
-		float unit = cam.orthographicSize / (Screen.height / 2f);
-		float x = (world.x - cam.transform.position.x) / unit + Screen.width / 2f;
-		float y = (world.y - cam.transform.position.y) / unit + Screen.height / 2f;
-		return TestGame.Play(FormattableString.Invariant($"tap {x} {y}"));
-	}
-
 	static CoinController FallingCoin(int gold)
 	{
 		Gold.AddEnemyGoldReward(gold);
@@ -81,19 +72,19 @@ public class FightTests
 		TestGame.StartPastTutorial();
 		CoinController coin = FallingCoin(40);
 		// Tapped in the air, it is not taken.
-		TapAt(coin.transform.position);
+		TestGame.Play(TestGame.TapAt(coin.transform.position));
 		TestGame.Play("wait 0.1");
 		Assert.True(coin.GetComponent<Rigidbody2D>().velocity != Vector2.zero);
 
 		StepUntilLanded(coin);
-		TapAt(coin.transform.position);
+		TestGame.Play(TestGame.TapAt(coin.transform.position));
 		TestGame.Play("wait 1.6");
 		Assert.True(Gold.CurrentGold == 40);
 
 		// The next coin is stamped with the prestige count; a prestige before it arrives voids it.
 		coin = FallingCoin(41);
 		StepUntilLanded(coin);
-		TapAt(coin.transform.position);
+		TestGame.Play(TestGame.TapAt(coin.transform.position));
 		Game.NumPrestige++;
 		TestGame.Play("wait 2");
 		Assert.True(Gold.CurrentGold == 40);

@@ -9,8 +9,8 @@ public class HeroTests
 	/// <summary>Past the first-run popups, with the hero tab open and the given gold.</summary>
 	static string OpenHeroTab(long gold)
 	{
-		string dir = TestGame.StartPastTutorial();
-		TestGame.Play("key escape;key escape;click mHeroTabBtn;wait 0.5");
+		string dir = TestGame.StartPlaying();
+		TestGame.Play("click mHeroTabBtn;wait 0.5");
 		SingletonMono<GoldManager>.instance.AddGold(new TapOrcNumber(gold));
 		TestGame.Play("wait 0.1");
 		return dir;

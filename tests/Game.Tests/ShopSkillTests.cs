@@ -14,13 +14,6 @@ public class ShopSkillTests
 
 	static GoldManager Gold { get { return SingletonMono<GoldManager>.instance; } }
 
-	static string StartGame()
-	{
-		string dir = TestGame.StartPastTutorial();
-		TestGame.Play("key escape;key escape");
-		return dir;
-	}
-
 	static T[] All<T>() where T : Object
 	{
 		return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
@@ -31,7 +24,7 @@ public class ShopSkillTests
 	[Fact]
 	public void BuyLevelUpAndSalvageAnArtifactWithRelics()
 	{
-		StartGame();
+		TestGame.StartPlaying();
 		string shown = TestGame.Play("click mAntifactTabBtn;press GoldManager.AddRelic 30;click mUIBuyArtifactElement;show");
 		Assert.Contains(Tab + "mCurRelicTxt: 29", shown);
 		Assert.Contains(Tab + "mUIBuyArtifactElement/mRelic2BuyArtifact: 3", shown);
@@ -62,7 +55,7 @@ public class ShopSkillTests
 	[Fact]
 	public void ShortOfRelicsOrDiamondsNothingIsBoughtOrSalvaged()
 	{
-		StartGame();
+		TestGame.StartPlaying();
 		string shown = TestGame.Play("click mAntifactTabBtn;click mUIBuyArtifactElement;show");
 		Assert.Contains("popup: PopUpInfoArtifact", shown);
 		Assert.Empty(All<UIArtifactElement>());
@@ -77,7 +70,7 @@ public class ShopSkillTests
 	[Fact]
 	public void AReboughtArtifactRefundsOnlyItsNewUpgrades()
 	{
-		StartGame();
+		TestGame.StartPlaying();
 		TestGame.Play("click mAntifactTabBtn;press GoldManager.AddRelic 50000;press GoldManager.AddDiamond 5000");
 		for (int i = 0; i < 15; i++)
 		{
@@ -100,7 +93,7 @@ public class ShopSkillTests
 	[Fact]
 	public void OwnedArtifactsAndTheirLevelsComeBackAfterARestart()
 	{
-		string dir = StartGame();
+		string dir = TestGame.StartPlaying();
 		TestGame.Play("click mAntifactTabBtn;press GoldManager.AddRelic 100;click mUIBuyArtifactElement;click mUIBuyArtifactElement;click mLevelUpBtn");
 		string[] rows = All<UIArtifactElement>().Select(r => r.mArtifactNameTxt.text + " " + r.mArtifactLevelTxt.text).OrderBy(r => r).ToArray();
 		string allDamage = SingletonMono<CanvasManager>.instance.mUIAntifactTab.mAllDamageIncrTxt.text;
@@ -118,7 +111,7 @@ public class ShopSkillTests
 	[Fact]
 	public void AutoTapBoughtWithDiamondsAttacksWithoutTaps()
 	{
-		StartGame();
+		TestGame.StartPlaying();
 		string shown = TestGame.Play("click mDiamondTabBtn;press DiamondSkillManager.SkillAutoTap;show");
 		Assert.Contains("popup: PopUpNotEnoughDiamonds", shown);
 		Assert.Contains("CanvasManager/mUIDiamondTab/ListTextDiamond5: 6500 Diamonds", shown);
@@ -145,7 +138,7 @@ public class ShopSkillTests
 	[Fact]
 	public void PerksUseAFreeOneFirstThenCostAHundredDiamonds()
 	{
-		StartGame();
+		TestGame.StartPlaying();
 		DiamondSkillManager skills = SingletonMono<DiamondSkillManager>.instance;
 		Gold.AddDiamond(250);
 
@@ -175,7 +168,7 @@ public class ShopSkillTests
 	[Fact]
 	public void GuardianShieldKeepsHeroesAliveAndLastsOverARestart()
 	{
-		string dir = StartGame();
+		string dir = TestGame.StartPlaying();
 		Gold.AddGold(new TapOrcNumber(100));
 		Singleton<HeroManager>.instance.GetHero(0).LevelUp(1);
 		Gold.AddDiamond(100);
@@ -197,7 +190,7 @@ public class ShopSkillTests
 	[Fact]
 	public void TrophyLevelsAreClaimedOneRewardAtATime()
 	{
-		string dir = StartGame();
+		string dir = TestGame.StartPlaying();
 		string shown = TestGame.Play("press GoldManager.AddRelic 150;press PopUpInfoTrophies.OnBtnTrophy;show");
 		Assert.Contains("popup: PopUpInfoTrophies", shown);
 		UIPopUpInfoTrophiesElement relics = All<UIPopUpInfoTrophiesElement>()[5];
@@ -231,7 +224,7 @@ public class ShopSkillTests
 	[Fact]
 	public void TapsCountTowardTheTapTrophy()
 	{
-		StartGame();
+		TestGame.StartPlaying();
 		for (int i = 0; i < 5; i++)
 		{
 			TestGame.Play("tap 540 900;wait 0.2");
@@ -248,7 +241,7 @@ public class ShopSkillTests
 	[Fact]
 	public void StatisticsPopupShowsTheTotalsAlsoAfterARestart()
 	{
-		string dir = StartGame();
+		string dir = TestGame.StartPlaying();
 		Gold.AddGold(new TapOrcNumber(100));
 		Singleton<HeroManager>.instance.GetHero(0).LevelUp(1);
 		Singleton<HeroManager>.instance.GetHero(0).LevelUp(1);

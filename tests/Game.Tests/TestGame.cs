@@ -48,6 +48,46 @@ public static class TestGame
 		return dir;
 	}
 
+	/// <summary>A fresh game past the story, with the changelog and the day's calendar closed.</summary>
+	public static string StartPlaying()
+	{
+		string dir = StartPastTutorial();
+		Play("key escape;key escape");
+		return dir;
+	}
+
+	/// <summary>Advances the map as a killed boss does, up to the given one.</summary>
+	public static void ToMap(int map)
+	{
+		while (GFramework.SingletonMono<Gameplay>.instance.Map < map)
+		{
+			Play("press Gameplay.GoToNewMap");
+		}
+	}
+
+	/// <summary>Quits, lets the save say what the test needs, and starts again on it.</summary>
+	public static void Restart(string dir, Action editSave = null)
+	{
+		Play("quit");
+		if (editSave != null)
+		{
+			editSave();
+			PlayerPrefs.Save();
+		}
+		Start(dir);
+	}
+
+	/// <summary>The tap command on the screen point of a world position.</summary>
+	public static string TapAt(Vector3 world)
+	{
+		Camera cam = Camera.main;
+		float unit = cam.orthographicSize / (Screen.height / 2f);
+		int x = (int)(Screen.width / 2f + (world.x - cam.transform.position.x) / unit);
+		int y = (int)(Screen.height / 2f + (world.y - cam.transform.position.y) / unit);
+		Assert.InRange(y, 0, Screen.height);
+		return "tap " + x + " " + y;
+	}
+
 	public static T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();
