@@ -45,24 +45,19 @@ public static class Scenes
 		// The managers, each on its own object, as the scene holds them.
 		foreach (Type t in typeof(Gameplay).Assembly.GetTypes())
 		{
-			if (!t.IsAbstract && IsSingletonMono(t) && t != typeof(EnemyManager))
+			if (!t.IsAbstract && IsSingletonMono(t))
 			{
 				Scene(t);
 			}
 		}
-		Scene(typeof(EnemyManager));
-		for (int i = 0; i < HeroManager.NUM_HEROES; i++)
+		// The 13 heroes with their IDs, then the pet-summoned one, kept outside them.
+		for (int i = 0; i <= HeroManager.NUM_HEROES; i++)
 		{
-			GameObject hero = new GameObject("Hero" + i, typeof(SkeletonAnimation));
-			HeroController hc = hero.AddComponent<HeroController>();
+			HeroController hc = new GameObject("Hero" + i, typeof(SkeletonAnimation)).AddComponent<HeroController>();
 			hc.mHeroID = i;
+			hc.mIsSpecialHero = i == HeroManager.NUM_HEROES;
 			pending.Enqueue(hc);
 		}
-		// The pet-summoned hero, kept outside the 13.
-		GameObject special = new GameObject("HeroSpecial", typeof(SkeletonAnimation));
-		HeroController sh = special.AddComponent<HeroController>();
-		sh.mIsSpecialHero = true;
-		pending.Enqueue(sh);
 		foreach (Type t in Explicit)
 		{
 			Scene(t);
