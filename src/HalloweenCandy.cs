@@ -31,6 +31,7 @@ public class HalloweenCandy : MonoBehaviour
 	public void OnDone()
 	{
 		SingletonMono<PetManager>.instance.AddNormalEgg(1);
+		SingletonMono<GoldManager>.instance.AddHalloweenCandy(mCandyValue);
 		Object.Destroy(base.gameObject);
 	}
 }

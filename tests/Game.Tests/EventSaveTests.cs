@@ -110,6 +110,9 @@ public class EventSaveTests
 		Assert.Contains("Halloween/witch", TestGame.Find<FairyController>().name);
 		Assert.Contains("popup: PopUpHalloween", TestGame.Play("press OnlineServiceManager.OnEventBtn;show"));
 		TestGame.Play("key escape");
+		// A killed enemy's dropped candy counts toward the Halloween rewards.
+		TestGame.Play(KillEnemy);
+		Assert.Equal(1, SingletonMono<GoldManager>.instance.CurrentHallowenCandy);
 
 		Poll("None");
 		Assert.False(OnlineServiceManager.instance.IsOnEventHalloween);
