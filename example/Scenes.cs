@@ -63,10 +63,12 @@ public static class Scenes
 			Scene(t);
 		}
 		ShopPackages.Fill(SingletonMono<IAPManager>.instance);
-		// Inspector values of the scene: rewarded videos and the dungeon are on.
+		// Inspector values of the scene: rewarded videos and the dungeon are on; the cheat panel with GAME_CHEAT=1.
 		SingletonMono<Gameplay>.instance.isUseAdsVideo = true;
 		SingletonMono<CanvasManager>.instance.EnableDungeon = true;
+		SingletonMono<CanvasManager>.instance.ShowCheat = Environment.GetEnvironmentVariable("GAME_CHEAT") == "1";
 		FillPending();
+		ShopPackages.Wire();
 		UIPopUpDailyMissionElement[] missions = SingletonMono<PopupManager>.instance.popUpDailyMissionManager.ArrUIPopUpDailyMissionElement;
 		for (int i = 0; i < missions.Length; i++)
 		{

@@ -10,5 +10,6 @@ public static class DailyMissionManager
 	{
 		TAP = 0,
 		TAP_FAIRY = 3,
+		KILL_ENEMY = 4,
 	}
 }

@@ -88,9 +88,7 @@ public class DiamondSkillManager : SingletonMono<DiamondSkillManager> {
 
         mAutoTapLvl = Singleton<SaveGameManager>.instance.mSGAutoTapLvl;
         mUpdateAutoTapValueText.text = mAutoTapPrice[mAutoTapLvl].ToString();
-        // The interval is the reciprocal of the total rate; for example level 2 with a pet bonus
-        // of 2 gives 1/12 s. A total of zero makes the division infinite, so no tap ever fires.
-        mTimeBetween2Tap = 1 / (float)(mTapsPerSecond[mAutoTapLvl] + Singleton<GameParameter>.instance.mIncrAutoTapByPet);
+        RefreshAutoTapRate();
         if (mAutoTapLvl > 0)
             mAutoTapToggleBtn.gameObject.SetActive(true);
         else
@@ -98,7 +96,6 @@ public class DiamondSkillManager : SingletonMono<DiamondSkillManager> {
 
         if (mAutoTapLvl == sAutoTapMaxLvl)
             mBtnUpdateAutoTap.gameObject.SetActive(false);
-        mAutoTapDescriptionTxt.text = "Auto Tap %d Tap/s".Replace("%d", (mTapsPerSecond[mAutoTapLvl] + Singleton<GameParameter>.instance.mIncrAutoTapByPet).ToString());
         if (mAutoTapLvl < sAutoTapMaxLvl)
             mIncrTapTxt.text = "+" + ((mTapsPerSecond[mAutoTapLvl + 1] - mTapsPerSecond[mAutoTapLvl]).ToString() + " Tap/s");
         else
@@ -246,8 +243,7 @@ public class DiamondSkillManager : SingletonMono<DiamondSkillManager> {
         // show the new level.
         mAutoTapLvl++;
         mUpdateAutoTapValueText.text = mAutoTapPrice[mAutoTapLvl].ToString();
-        mTimeBetween2Tap = 1 / (float)(mTapsPerSecond[mAutoTapLvl] + Singleton<GameParameter>.instance.mIncrAutoTapByPet);
-        mAutoTapDescriptionTxt.text = "Auto Tap %d Tap/s".Replace("%d", (mTapsPerSecond[mAutoTapLvl] + Singleton<GameParameter>.instance.mIncrAutoTapByPet).ToString());
+        RefreshAutoTapRate();
         if (mAutoTapLvl < sAutoTapMaxLvl)
             mIncrTapTxt.text = "+" + ((mTapsPerSecond[mAutoTapLvl + 1] - mTapsPerSecond[mAutoTapLvl]).ToString() + " Tap/s");
         else
@@ -255,6 +251,15 @@ public class DiamondSkillManager : SingletonMono<DiamondSkillManager> {
 
         if (mAutoTapLvl == sAutoTapMaxLvl)
             mBtnUpdateAutoTap.interactable = false;
+    }
+    /// <summary>
+    /// The level's rate plus the pet's; the interval is its reciprocal, for example level 2 with a
+    /// pet bonus of 2 gives 1/12 s. A total of zero makes the division infinite, so no tap ever fires.
+    /// </summary>
+    public void RefreshAutoTapRate()
+    {
+        mTimeBetween2Tap = 1 / (float)(mTapsPerSecond[mAutoTapLvl] + Singleton<GameParameter>.instance.mIncrAutoTapByPet);
+        mAutoTapDescriptionTxt.text = "Auto Tap %d Tap/s".Replace("%d", (mTapsPerSecond[mAutoTapLvl] + Singleton<GameParameter>.instance.mIncrAutoTapByPet).ToString());
     }
     public void OnOffAutoTap() 
     {

@@ -37,6 +37,10 @@ public class EnemyManager : SingletonMono<EnemyManager>
 	/// Set when the map's boss ran out of time or was left: enemies keep coming until FightBoss.
 	/// </summary>
 	private bool mIsBossFailed;
+	/// <summary>
+	/// A normal enemy that also drops a diamond at death (artifact DK's percent chance).
+	/// </summary>
+	private bool mIsDiamondMonster;
 	private float mBossTimer;
 	private float mFreezeTimer;
 
@@ -157,6 +161,7 @@ public class EnemyManager : SingletonMono<EnemyManager>
 		}
 		mIsDungeon = false;
 		mIsBoss = !mIsBossFailed && mEnemyCounter >= NumEnemyOfMap();
+		mIsDiamondMonster = false;
 
 		int map = SingletonMono<Gameplay>.instance.Map;
 		ConfigMapRecord config = Singleton<ConfigManager>.instance.configMap.GetConfigMap(map);
@@ -170,9 +175,14 @@ public class EnemyManager : SingletonMono<EnemyManager>
 		else
 		{
 			// A normal enemy has a share of the boss's HP and gold, e.g. FACTOR_E_HP 1 and
-			// FACTOR_E_HP_2 10 give a tenth.
+			// FACTOR_E_HP_2 10 give a tenth; a gold monster (artifact NM's percent chance) keeps
+			// the boss's gold.
 			hp = hp * config.FACTOR_E_HP / config.FACTOR_E_HP_2;
-			gold = gold * config.FACTOR_E_G_1 / config.FACTOR_E_G_2;
+			if (Random.Range(0, 100) >= Singleton<GameParameter>.instance.mIncrGoldKingChange)
+			{
+				gold = gold * config.FACTOR_E_G_1 / config.FACTOR_E_G_2;
+			}
+			mIsDiamondMonster = Random.Range(0, 100) < Singleton<GameParameter>.instance.mIncrDiamondKingChange;
 		}
 		gold = gold * (100 + Singleton<GameParameter>.instance.mIncrEnemyGold + Singleton<GameParameter>.instance.mIncrEnemyGoldByArtifact) / 100;
 
@@ -341,12 +351,17 @@ public class EnemyManager : SingletonMono<EnemyManager>
 				Singleton<GameParameter>.instance.mTotalBossKilled++;
 				if (onEvent)
 				{
-					SingletonMono<GoldManager>.instance.AddRandomEggFromBoss(1);
+					SingletonMono<GoldManager>.instance.AddRandomEggFromBoss(0);
 				}
 			}
 			else
 			{
 				Singleton<GameParameter>.instance.mTotalEnemyKilled++;
+				SingletonMono<PopupManager>.instance.popUpDailyMissionManager.UpdateActionDLMission((int)DailyMissionManager.ActionDLMission.KILL_ENEMY);
+				if (mIsDiamondMonster)
+				{
+					SingletonMono<GoldManager>.instance.AddFairyDiamond(enemy.transform.position);
+				}
 				if (mEnemyCounter < NumEnemyOfMap())
 				{
 					mEnemyCounter++;

@@ -69,7 +69,7 @@ public class HeroController : MonoBehaviour {
 	public TapOrcNumber BaseDamage {get { return mBaseDamage; }}
 	public TapOrcNumber RealDamage { get { return mRealDamage; } }
 	public string RealDamageStr { get { return mRealDamage.ToString(); } }
-	public float DieTimer {get { return mDieTimer; }}
+	public float DieTimer {get { return mIsDie ? mRipSprite.GetComponent<HeroRip>().Timer : 0; }}
 	HeroWeapon 	mWeapon;
 	public HeroWeapon Weapon { get { return mWeapon; } }
 	int				mSelfIncrDmg;
@@ -729,6 +729,7 @@ public class HeroController : MonoBehaviour {
 		mIncrEnemyGold = 0;
 		mIncrFairyGold = 0;
 		mIncrOfflineGold = 0;
+		mIncrSelfDmg = 0;
 		mUITabElement.mSkillImage [0].gameObject.SetActive (true);
 		mUITabElement.mUnlockLevelValueTxt [0].gameObject.SetActive (true);
 		mUITabElement.mUnlockLevelTxt [0].gameObject.SetActive (true);
@@ -812,10 +813,10 @@ public class HeroController : MonoBehaviour {
 		this.gameObject.SetActive (false);
 		mDisplayName = "King Santa";
 	}
-	public void CallByPet()
+	public void CallByPet(int callTime)
 	{
 		mHeroAttackTimer = 0f;
-		mHeroLifeTime = 30f;
+		mHeroLifeTime = callTime;
 		gameObject.SetActive (true);
 		mSkeletonAnimation.state.SetAnimation (0, mIdleAnimation, true);
 		// The damage is a snapshot of the heroes' DPS at summon time and does not follow later

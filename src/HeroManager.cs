@@ -358,7 +358,7 @@ public class HeroManager : GFramework.Singleton<HeroManager> {
 
 	public void CallSuperHero(int callTime) {
 		if (mHeroSummonByPet != null) {
-			mHeroSummonByPet.CallByPet();
+			mHeroSummonByPet.CallByPet(callTime);
 		}
 	}
 }

@@ -8,6 +8,7 @@ public class HeroRip : MonoBehaviour {
 	/// </summary>
 	float mDieTime = -1f;
 	int mHeroID = -1;
+	public float Timer { get { return mTimer; } }
 
 	public void SetDieTime(int hero, float t) {
 		// A negative time becomes 0, so the hero revives on the next Update.

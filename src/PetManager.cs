@@ -260,6 +260,7 @@ public class PetManager : SingletonMono<PetManager>
                 break;
             case "AT":
                 GameParameter.instance.mIncrAutoTapByPet += value;
+                DiamondSkillManager.instance.RefreshAutoTapRate();
                 break;
         }
     }

@@ -219,12 +219,13 @@ namespace TapOrcUtility
 		/// <returns></returns>
 		public string ToSaveString()
 		{
-			// Writes out one digit per power of ten, e.g. 2.5 with mE 3 gives "2500". The sign is
-			// dropped, and double rounding can show in long digit strings.
+			// Writes out one digit per power of ten, e.g. 2.5 with mE 3 gives "2500"; digits past mE
+			// are dropped. The sign is dropped. The value is taken as a decimal of 15 significant
+			// digits, so 1.2 with mE 1 gives "12".
 			string s = string.Empty;
 
 			int e = mE;
-			double num = System.Math.Abs(mNumber);
+			decimal num = (decimal)System.Math.Abs(mNumber);
 			while(e >= 0)
 			{
 				int n = (int)(System.Math.Floor(num));

@@ -36,8 +36,6 @@ namespace OnePF
 	{
 		public string Sku { get; internal set; }
 		public string Title { get; internal set; }
-		/// <summary>The local price as shown, e.g. "$0.99".</summary>
-		public string Price { get; internal set; }
 		public string PriceValue { get; internal set; }
 		public string CurrencyCode { get; internal set; }
 	}
@@ -45,7 +43,6 @@ namespace OnePF
 	public class Purchase
 	{
 		public string Sku { get; internal set; }
-		public string DeveloperPayload { get; internal set; }
 	}
 
 	public class Inventory
@@ -180,8 +177,7 @@ namespace OnePF
 					Sku = sku,
 					Title = sku,
 					PriceValue = price,
-					CurrencyCode = "USD",
-					Price = "$" + price
+					CurrencyCode = "USD"
 				});
 			}
 			foreach (Purchase p in owned) inventory.AddPurchase(p);
@@ -196,7 +192,7 @@ namespace OnePF
 				return;
 			}
 			TestPaysNextPurchase = false;
-			var purchase = new Purchase { Sku = sku, DeveloperPayload = developerPayload };
+			var purchase = new Purchase { Sku = sku };
 			owned.Add(purchase);
 			OpenIABEventManager.PurchaseSucceeded(purchase);
 		}

@@ -5,16 +5,6 @@ public delegate void SongCallBack();
 
 public class SoundConnection
 {
-	public string level;
-	public SoundManager.PlayMethod playMethod;
-	public AudioClip[] soundsToPlay;
-
-	public SoundConnection(string lvl, SoundManager.PlayMethod method, params AudioClip[] audioList)
-	{
-		level = lvl;
-		playMethod = method;
-		soundsToPlay = audioList;
-	}
 }
 
 public static class SoundManager
@@ -31,7 +21,7 @@ public static class SoundManager
 
 	public static SoundConnection CreateSoundConnection(string lvl, PlayMethod method, params AudioClip[] audioList)
 	{
-		return new SoundConnection(lvl, method, audioList);
+		return new SoundConnection();
 	}
 
 	public static void Play(AudioClip clip2play, bool loop = false, SongCallBack runOnEndFunction = null)
@@ -52,16 +42,6 @@ public static class SoundManager
 		mutedSFX = toggle;
 	}
 
-	public static bool IsMusicMuted()
-	{
-		return mutedMusic;
-	}
-
-	public static bool IsSFXMuted()
-	{
-		return mutedSFX;
-	}
-
 	public static void SetVolumeMusic(float setVolume)
 	{
 		volumeMusic = setVolume;
@@ -70,15 +50,5 @@ public static class SoundManager
 	public static void SetVolumeSFX(float setVolume)
 	{
 		volumeSFX = setVolume;
-	}
-
-	public static float GetVolumeMusic()
-	{
-		return volumeMusic;
-	}
-
-	public static float GetVolumeSFX()
-	{
-		return volumeSFX;
 	}
 }

@@ -33,7 +33,6 @@ namespace UnityEngine
 			internal MonoBehaviour owner;
 			internal string method;
 			internal float due;
-			internal float repeat;
 		}
 
 		static string saveFolder;
@@ -314,8 +313,7 @@ namespace UnityEngine
 			foreach (Invocation inv in invokes.ToArray())
 			{
 				if (Time.time < inv.due - 1e-4f || !invokes.Contains(inv)) continue;
-				if (inv.repeat > 0) inv.due += inv.repeat;
-				else invokes.Remove(inv);
+				invokes.Remove(inv);
 				if (!Messages.Send(inv.owner, inv.method))
 					Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
 			}

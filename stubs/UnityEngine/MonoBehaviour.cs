@@ -33,11 +33,7 @@ namespace UnityEngine
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
 
-		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = 0 });
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
-
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
+		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time });
 	}
 
 	public class YieldInstruction { }

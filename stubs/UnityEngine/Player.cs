@@ -80,11 +80,20 @@ namespace UnityEngine
 					return Press(rest);
 				case "click":
 				{
-					List<Button> buttons = Active<Button>().Where(b => b.gameObject.name == rest).ToList();
-					Button button = buttons.FirstOrDefault(b => b.interactable);
-					if (button == null)
+					// click NAME / click NAME#N: the first interactable, or the N-th active, button of that name
+					int hash = rest.LastIndexOf('#');
+					int index;
+					if (hash < 0 || !int.TryParse(rest.Substring(hash + 1), out index))
 					{
-						return buttons.Count == 0 ? "no active button " + rest : "button " + rest + " is not interactable";
+						index = -1;
+						hash = rest.Length;
+					}
+					string name = rest.Substring(0, hash);
+					List<Button> buttons = Active<Button>().Where(b => b.gameObject.name == name).ToList();
+					Button button = index < 0 ? buttons.FirstOrDefault(b => b.interactable) : buttons.ElementAtOrDefault(index);
+					if (button == null || !button.interactable)
+					{
+						return button == null && (index >= 0 || buttons.Count == 0) ? "no active button " + rest : "button " + rest + " is not interactable";
 					}
 					button.onClick.Invoke();
 					Engine.Step();

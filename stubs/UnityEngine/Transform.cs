@@ -47,8 +47,6 @@ namespace UnityEngine
 		static float Div(float a, float b) => b == 0 ? a : a / b;
 
 		internal Transform root { get { Transform t = this; while (t.parentField != null) t = t.parentField; return t; } }
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 
 
 		public void SetAsLastSibling()

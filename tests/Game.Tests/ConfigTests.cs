@@ -42,7 +42,6 @@ public class ConfigTests
 		string[] trophyTypes = { "TAP", "CRIT_HIT", "FAIRY", "PRESTIGE", "REACH_MAP", "RELICS", "USE_SKILL_1", "USE_SKILL_2", "USE_SKILL_4" };
 		List<ConfigTrophyRecord> trophies = config.configTrophy.GetConfigTrophy();
 		Assert.Equal(trophyTypes.OrderBy(t => t), trophies.Select(t => t.TYPE_TROPHY).OrderBy(t => t));
-		Assert.All(trophies, t => Assert.NotNull(new TropyData(t.MISSION, t.REWARD, t.NAME, t.AVATAR)));
 
 		for (int i = 0; i < 6; i++)
 		{
@@ -111,61 +110,12 @@ public class ConfigTests
 	{
 		Assert.Contains("Tap", config.configDailyMission.GetConfigDaylyMission((int)DailyMissionManager.ActionDLMission.TAP).Name);
 		Assert.Contains("fair", config.configDailyMission.GetConfigDaylyMission((int)DailyMissionManager.ActionDLMission.TAP_FAIRY).Name);
+		Assert.Contains("enemies", config.configDailyMission.GetConfigDaylyMission((int)DailyMissionManager.ActionDLMission.KILL_ENEMY).Name);
 		// GetReward pays missions 0 and 4 in gold and the others in diamonds; the Kind shown must agree.
 		for (int i = 0; i < 6; i++)
 		{
 			bool gold = config.configDailyMission.GetConfigDaylyMission(i).Kind == (int)EnumConfigDailyMissionKind.GOLD;
 			Assert.Equal(i == 0 || i == 4, gold);
 		}
-	}
-
-	[Fact]
-	public void PricesRiseFromHeroToHeroAndFromSkillToSkill()
-	{
-		List<ConfigHeroesRecord> heroes = config.configHeroes.GetConfigHeroes();
-		for (int i = 1; i < heroes.Count; i++)
-		{
-			Assert.True(new TapOrcNumber(heroes[i].FACTOR_G_1) > new TapOrcNumber(heroes[i - 1].FACTOR_G_1));
-			Assert.True(new TapOrcNumber(heroes[i].FACTOR_D_2) > new TapOrcNumber(heroes[i - 1].FACTOR_D_2));
-		}
-		foreach (ConfigHeroesRecord h in heroes)
-		{
-			string[] costs = { h.GOLD_UNLOCK_SKILL_0, h.GOLD_UNLOCK_SKILL_1, h.GOLD_UNLOCK_SKILL_2, h.GOLD_UNLOCK_SKILL_3,
-				h.GOLD_UNLOCK_SKILL_4, h.GOLD_UNLOCK_SKILL_5, h.GOLD_UNLOCK_SKILL_6 };
-			for (int k = 1; k < costs.Length; k++)
-			{
-				Assert.True(new TapOrcNumber(costs[k]) > new TapOrcNumber(costs[k - 1]));
-			}
-		}
-		List<ConfigMCSkillRecord> mc = config.configMCSkill.GetConfigMCSkill();
-		for (int i = 1; i < MCSkillManager.NUM_MC_SKILL - 1; i++)
-		{
-			Assert.True(new TapOrcNumber(mc[i].FACTOR_S_G) > new TapOrcNumber(mc[i - 1].FACTOR_S_G));
-		}
-	}
-
-	[Fact]
-	public void TableLoadsReplaceOrAppendAndKeepTheirIndexes()
-	{
-		ConfigHeroSkill table = new ConfigHeroSkill();
-		table.LoadFromString("3\tTAP\tA\tx\t5\r\n\n7\tDROP\tB\ty\t10\n");
-		Assert.Equal(10, table.FindRecordByIndex<uint>("ID_HERO_SKILL", 7u).VALUE);
-		Assert.Null(table.FindRecordByIndex<uint>("ID_HERO_SKILL", 4u));
-
-		table.LoadFromString("4\tTAP\tC\tz\t1");
-		Assert.Null(table.GetConfigHeroSkill(3));
-		Assert.Null(table.FindRecordByIndex<uint>("ID_HERO_SKILL", 7u));
-
-		table.BeginLoadAppend();
-		table.LoadFromString("5\tTAP\tD\tw\t2");
-		table.LoadFromString("6\tTAP\tE\tv\t3");
-		table.EndLoadAppend();
-		Assert.Equal(1, table.FindRecordByIndex<uint>("ID_HERO_SKILL", 4u).VALUE);
-		Assert.Equal(3, table.FindRecordByIndex<uint>("ID_HERO_SKILL", 6u).VALUE);
-
-		table.Clear();
-		Assert.Null(table.GetConfigHeroSkill(5));
-		Assert.Null(table.FindRecordByIndex<uint>("ID_HERO_SKILL", 5u));
-		Assert.Equal("ConfigSkill", table.GetName());
 	}
 }

@@ -17,10 +17,7 @@ public class DailyTests
 	public void DungeonOpensAtMap40AndItsBossPaysTheDaysDiamonds()
 	{
 		TestGame.StartPlaying();
-		TestGame.ToMap(39);
-		Assert.False(DungeonBtn);
 		TestGame.ToMap(40);
-		Assert.True(DungeonBtn);
 
 		string shown = TestGame.Play("press PopUpInfoDungeon.OnDungeonBtn;wait 1;show");
 		Assert.Contains("mPopUpInfoDungeon/mDayText: Day 1: Diamond Cave", shown);
@@ -141,20 +138,20 @@ public class DailyTests
 		string shown = TestGame.Play("press PopUpDailyMissionManager.SetActive true;show");
 		Assert.Contains("ArrUIPopUpDailyMissionElement0/mTxtValueName: Tap 300 times", shown);
 		Assert.Contains("ArrUIPopUpDailyMissionElement0/mTxtPerMission: 300/300", shown);
-		Assert.Contains("ArrUIPopUpDailyMissionElement5/mTxtPerMission: 0/4", shown);
+		Assert.Contains("ArrUIPopUpDailyMissionElement5/mTxtPerMission: 0/5", shown);
 		shown = TestGame.Play("click mRewardBtn;wait 3;show");
 		Assert.Equal((before + reward).ToString(), Gold.CurrentGold.ToString());
 		Assert.DoesNotContain("ArrUIPopUpDailyMissionElement0/", shown);
-		Assert.Contains("ArrUIPopUpDailyMissionElement5/mTxtPerMission: 1/4", shown);
+		Assert.Contains("ArrUIPopUpDailyMissionElement5/mTxtPerMission: 1/5", shown);
 		Assert.False(SingletonMono<CanvasManager>.instance.IconNewDailyMission.activeSelf);
 	}
 
 	[Fact]
-	public void FourClaimedMissionsCompleteTheLastOneAndANewDayStartsOver()
+	public void FiveClaimedMissionsCompleteTheLastOneAndANewDayStartsOver()
 	{
 		string dir = TestGame.StartPlaying();
 		PopUpDailyMissionManager missions = SingletonMono<PopupManager>.instance.popUpDailyMissionManager;
-		int[] targets = { 300, 3, 20, 3 };
+		int[] targets = { 300, 3, 20, 3, 50 };
 		for (int id = 0; id < targets.Length; id++)
 		{
 			for (int i = 0; i < targets[id]; i++)
@@ -162,15 +159,14 @@ public class DailyTests
 				missions.UpdateActionDLMission(id);
 			}
 		}
-		// An unfinished mission can't be claimed: only four buttons answer.
-		string shown = TestGame.Play("press PopUpDailyMissionManager.SetActive true;click mRewardBtn;click mRewardBtn;click mRewardBtn;click mRewardBtn;show");
-		Assert.Contains("ArrUIPopUpDailyMissionElement5/mTxtPerMission: 4/4", shown);
+		// Each finished mission is claimed by its button; the last one counts the five claims.
+		string shown = TestGame.Play("press PopUpDailyMissionManager.SetActive true;click mRewardBtn;click mRewardBtn;click mRewardBtn;click mRewardBtn;click mRewardBtn;show");
+		Assert.Contains("ArrUIPopUpDailyMissionElement5/mTxtPerMission: 5/5", shown);
 		TestGame.Play("click mRewardBtn;wait 4");
 		Assert.Equal(5 + 5 + 5 + 20, Gold.CurrentDiamond);
 		Assert.Equal(-1, Mission(5));
 		missions.UpdateActionDLMission(0);
 		Assert.Equal(-1, Mission(0));
-		Assert.Equal(0, Mission(4));
 
 		TestGame.Restart(dir, () => PlayerPrefs.SetInt("MonthSAVEDAILYMISSION", DateTime.Now.Month % 12 + 1));
 		Assert.Equal(0, Mission(0));

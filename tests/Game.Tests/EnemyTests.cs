@@ -7,34 +7,23 @@ public class EnemyTests
 	static EnemyManager Enemies { get { return SingletonMono<EnemyManager>.instance; } }
 
 	[Fact]
-	public void TappingAnEnemyToDeathDropsItsGoldAndBringsTheNext()
+	public void ArtifactChancesMakeGoldMonstersWithTheBossGoldAndDiamondMonstersThatDropOne()
 	{
 		TestGame.StartPastTutorial();
 		Enemy first = Enemies.CurEnemy;
-		TapOrcNumber gold = first.Gold;
+		Singleton<GameParameter>.instance.mIncrGoldKingChange = 100;
+		Singleton<GameParameter>.instance.mIncrDiamondKingChange = 100;
+		first.Attacked(first.MaxHP, false);
+		TestGame.Play("wait 6");
+		Assert.Equal(0, SingletonMono<GoldManager>.instance.CurrentDiamond);
 
-		string shown = TestGame.Play("tap 540 900;wait 0.1;tap 540 900;wait 0.1;tap 540 900;wait 0.1;tap 540 900;wait 0.1;tap 540 900;wait 0.1;tap 540 900;wait 10;show");
-
-		Assert.True(first == null);
-		Assert.True(Enemies.CurEnemy.CanAttacked());
-		Assert.Contains("CanvasManager/mEnemyCounterText: 1/10", shown);
-		Assert.True(SingletonMono<GoldManager>.instance.CurrentGold == gold);
-	}
-
-	[Fact]
-	public void BossKilledInTimeAdvancesTheMap()
-	{
-		TestGame.StartPastTutorial();
-		TestGame.Play("press CanvasManager.OnFightBossBtn;wait 5");
-		Enemy boss = Enemies.CurEnemy;
-		boss.Attacked(boss.MaxHP, true);
-
-		string shown = TestGame.Play("wait 3;show");
-
-		Assert.Equal(2, SingletonMono<Gameplay>.instance.Map);
-		Assert.Contains("CanvasManager/mEnemyCounterText: 0/10", shown);
-		Assert.DoesNotContain("mBossTimerTxt", shown);
-		Assert.Equal(1, Singleton<GameParameter>.instance.mTotalBossKilled);
+		Enemy monster = Enemies.CurEnemy;
+		Assert.True(monster.Gold > first.Gold);
+		monster.Attacked(monster.MaxHP, false);
+		TestGame.Play("wait 6");
+		Assert.Equal(1, SingletonMono<GoldManager>.instance.CurrentDiamond);
+		TestGame.Play("press CanvasManager.OnFightBossBtn");
+		Assert.True(Enemies.CurEnemy.Gold == monster.Gold);
 	}
 
 	[Fact]

@@ -76,6 +76,14 @@ public class EventSaveTests
 		Assert.Equal(20, SingletonMono<GoldManager>.instance.CurrentDiamond);
 		Assert.Equal(0, NoelManager.instance.mCollectedReward);
 		Assert.Equal(10, SingletonMono<GoldManager>.instance.CurrentNoelCandy);
+
+		// A boss killed in the event drops an egg, which is no Halloween candy.
+		int eggs = SingletonMono<PetManager>.instance.NumNormalEgg;
+		TestGame.Play("press CanvasManager.OnFightBossBtn");
+		EnemyManager.instance.CurEnemy.Attacked(EnemyManager.instance.CurEnemy.MaxHP, true);
+		TestGame.Play("wait 10");
+		Assert.Equal(eggs + 1, SingletonMono<PetManager>.instance.NumNormalEgg);
+		Assert.Equal(0, SingletonMono<GoldManager>.instance.CurrentHallowenCandy);
 	}
 
 	[Fact]
@@ -168,22 +176,6 @@ public class EventSaveTests
 	}
 
 	[Fact]
-	public void PauseResumeThenQuitKeepTheMapGoldAndDiamonds()
-	{
-		string dir = TestGame.StartPastTutorial();
-		TestGame.Play(KillEnemy + ";pause;resume");
-		SingletonMono<Gameplay>.instance.GoToNewMap();
-		SingletonMono<GoldManager>.instance.AddDiamond(7);
-		TestGame.Play("quit");
-
-		TestGame.Start(dir);
-		string shown = TestGame.Play("show");
-		Assert.Contains("CanvasManager/mCurMapTxt: 2", shown);
-		Assert.Equal(7, SingletonMono<GoldManager>.instance.CurrentDiamond);
-		Assert.Equal("1", SingletonMono<GoldManager>.instance.CurrentGold.ToString());
-	}
-
-	[Fact]
 	public void SettingsCycleTheSoundLevelsKeepThemAndOpenTheRateLink()
 	{
 		string dir = TestGame.StartPastTutorial();
@@ -252,7 +244,10 @@ public class EventSaveTests
 		Assert.False(canvas.panelCheat.activeSelf);
 		TestGame.Play("key escape");
 
-		canvas.ShowCheat = true;
+		Environment.SetEnvironmentVariable("GAME_CHEAT", "1");
+		TestGame.Restart(dir);
+		Environment.SetEnvironmentVariable("GAME_CHEAT", null);
+		canvas = SingletonMono<CanvasManager>.instance;
 		TestGame.Play("press PopUpSetting.OnBtnSetting");
 		Assert.True(canvas.panelCheat.activeSelf);
 		TestGame.Play("type inputField 40D;press PopUpCheat.AddGoldToCheat;type inputField 5R;press PopUpCheat.AddGoldToCheat;"

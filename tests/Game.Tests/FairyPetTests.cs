@@ -202,5 +202,16 @@ public class FairyPetTests
 		TestGame.Play("click mSkillBtn;wait 1");
 		Assert.Equal(1, Fairies());
 		Assert.False(btn.mSkillBtn.interactable);
+
+		// Mystery Hero: the summoned hero stays the skill's value in seconds.
+		UnityEngine.Object.Destroy(pet2);
+		GameObject pet3 = new GameObject("pet3");
+		pet3.AddComponent<PetSkill>().mSkillBtn = btn;
+		pet3.GetComponent<PetSkill>().Init(PetManager.PET_SKILL_MYSTERIOUS_HERO, 10, 2, true);
+		GameObject summoned = SingletonMono<CanvasManager>.instance.mUIHeroTab.mUIHeroSummonByPet.gameObject;
+		TestGame.Play("wait 3;click mSkillBtn;wait 9.5");
+		Assert.True(summoned.activeSelf);
+		TestGame.Play("wait 1");
+		Assert.False(summoned.activeSelf);
 	}
 }

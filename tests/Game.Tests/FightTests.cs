@@ -114,8 +114,12 @@ public class FightTests
 		Assert.Contains("CanvasManager/mCurMapTxt: 2", shown);
 		Assert.Contains("CanvasManager/mNextMapTxt: 3", shown);
 		Assert.Contains("CanvasManager/mEnemyCounterText: 0/10", shown);
+		Assert.DoesNotContain("mBossTimerTxt", shown);
 		Assert.Equal(2, Param.mHighestLevel);
 		Assert.Equal(2, PlayerPrefs.GetInt("CURRENT_MAP"));
+		Assert.Equal(1, Param.mTotalBossKilled);
+		// The daily mission "Defeat 50 enemies" counts the ten, not the boss.
+		Assert.Equal(10, Singleton<SaveGameManager>.instance.getCurActionMission(4));
 	}
 
 	[Fact]
@@ -293,9 +297,15 @@ public class FightTests
 		for (int i = 0; i < 5; i++) Game.GoToNewMap();
 		LevelUpMC(6);
 		Assert.Equal(604, MC.MCLevel);
+		// Aldric's first skill adds to his own damage; prestige takes it away with his levels.
+		HeroController aldric = Singleton<HeroManager>.instance.GetHero(0);
+		aldric.LevelUp(1);
+		string levelOne = aldric.RealDamageStr;
+		aldric.LevelUp(10);
+		aldric.LearnSkill();
 
-		SkillRow(6).mUpgradeBtn.onClick.Invoke();
-		string shown = TestGame.Play("show");
+		// The MC tab's own button is #0; its skill rows follow, Prestige the seventh.
+		string shown = TestGame.Play("click mUpgradeBtn#7;show");
 		Assert.Contains("popup: PopUpQuestionPrestige", shown);
 		// Stage below 80 gives 3^0 = 1, levels 604 / 1000 = 0, doubled by the full-team bonus.
 		Assert.Contains("mPopUpQuestionPrestige/mTotalTxt: 2", shown);
@@ -311,6 +321,9 @@ public class FightTests
 		// The save written at once holds the new run, not the last collected one.
 		Assert.Equal(1, PlayerPrefs.GetInt("CURRENT_MAP"));
 		Assert.Equal("2", PlayerPrefs.GetString("RELIC"));
+		Gold.AddGold(100);
+		aldric.LevelUp(1);
+		Assert.Equal(levelOne, aldric.RealDamageStr);
 
 		TestGame.Play("quit");
 		TestGame.Start(dir);

@@ -150,7 +150,8 @@ public class HeroTests
 		string dps = Hero(0).RealDamageStr;
 		Singleton<HeroManager>.instance.KillRandomHero("orc");
 		int dead = Singleton<HeroManager>.instance.HeroesDieIDList[0];
-		TestGame.Play("wait 1;quit");
+		float deathTime = Hero(dead).DieTimer;
+		TestGame.Play("wait 30;quit");
 
 		TestGame.Start(dir);
 		Assert.Equal(11, Hero(0).HeroLevel);
@@ -161,5 +162,8 @@ public class HeroTests
 		Assert.Equal(new[] { dead }, Singleton<HeroManager>.instance.HeroesDieIDList.ToArray());
 		Assert.False(Hero(dead).gameObject.activeSelf);
 		Assert.True(Hero(1 - dead).gameObject.activeSelf);
+		// The time left is saved, not the whole death time.
+		TestGame.Play("wait 0.1");
+		Assert.InRange(Hero(dead).DieTimer, deathTime - 35, deathTime - 30);
 	}
 }

@@ -34,6 +34,9 @@ public class NumberTests
 	public void ParsingTakesPlainDigitsOnlyAndSavesBackTheSame()
 	{
 		Assert.Equal("123456789012345", new TapOrcNumber("123456789012345").ToSaveString());
+		// Whole numbers come back whole; a fraction is cut off.
+		Assert.Equal("12", new TapOrcNumber("12").ToSaveString());
+		Assert.Equal("12", (new TapOrcNumber(25) / 2).ToSaveString());
 		Assert.True(new TapOrcNumber("-5") == 0);
 		Assert.True(new TapOrcNumber("1e5") == 0);
 		Assert.True(new TapOrcNumber("") == 0);

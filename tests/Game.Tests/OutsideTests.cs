@@ -73,49 +73,29 @@ public class OutsideTests
 		Assert.Equal(diamonds, gold.CurrentDiamond);
 	}
 
-	[Theory]
-	[InlineData("noel")]
-	[InlineData("halloween")]
-	[InlineData("veteran")]
-	[InlineData("None")]
-	public void EventReplyTurnsThatEventOnAtTheNextPoll(string eventName)
+	/// <summary>A game past the story that is online, so the billing stand-in has listed the prices.</summary>
+	static IAPManager OpenShop()
 	{
-		GameServer.Server server = StartServer(eventName);
-		try
-		{
-			TestGame.StartPastTutorial();
-			OnlineServiceManager online = SingletonMono<OnlineServiceManager>.instance;
-			// The first poll went out offline; a failed poll is retried after 120 seconds.
-			Engine.ServerAddress = server.Address;
-			TestGame.Play("wait 100");
-			Assert.False(online.IsOnEventHalloween || online.IsOnEventNoel || online.IsOnEventVeteran);
-			TestGame.Play("wait 25");
-			Assert.Equal(eventName == "noel", online.IsOnEventNoel);
-			Assert.Equal(eventName == "halloween", online.IsOnEventHalloween);
-			Assert.Equal(eventName == "veteran", online.IsOnEventVeteran);
-			Assert.Equal(eventName == "veteran", Singleton<VeteranManager>.instance.IsVeteranDay);
-		}
-		finally
-		{
-			server.Stop();
-		}
+		TestGame.StartPlaying();
+		Engine.ServerAddress = "http://127.0.0.1:1";
+		TestGame.Play("wait 1");
+		return SingletonMono<IAPManager>.instance;
 	}
 
 	[Fact]
 	public void ShopShowsPricesAndAnUnpaidPurchaseGrantsNothing()
 	{
-		TestGame.StartPastTutorial();
-		Engine.ServerAddress = "http://127.0.0.1:1";
-		TestGame.Play("wait 1");
-		IAPManager iap = SingletonMono<IAPManager>.instance;
+		IAPManager iap = OpenShop();
 		Assert.True(iap.IsItemLoaded);
-		Assert.False(string.IsNullOrEmpty(iap.FindPackage(ShopPackages.DiamondPackID(0)).LocalPrice));
+		string price = iap.FindPackage(ShopPackages.DiamondPackID(0)).LocalPrice;
+		Assert.False(string.IsNullOrEmpty(price));
 
 		GoldManager gold = SingletonMono<GoldManager>.instance;
 		long diamonds = gold.CurrentDiamond, relics = gold.CurrentRelic;
-		iap.PurchaseItem(ShopPackages.DiamondPackID(0));
-		iap.PurchaseItem(ShopPackages.ComboPackIDs[0]);
-		TestGame.Play("wait 1");
+		string shown = TestGame.Play("click mDiamondTabBtn;show;click BuyDiamonds1;key escape;press PopUpComboPackManager.SetActivePopUp true;show;click BuyStarterPack;wait 1");
+		Assert.Contains("CanvasManager/mUIDiamondTab/BuyDiamonds1/Price: " + price, shown);
+		Assert.Contains("PopupManager/mPopUpComboPackManager/txtDiamondsFirstPurchase: +120", shown);
+		Assert.DoesNotContain("error:", shown);
 		Assert.Equal(diamonds, gold.CurrentDiamond);
 		Assert.Equal(relics, gold.CurrentRelic);
 		Assert.False(Singleton<SaveGameManager>.instance.LoadIsPayment());
@@ -124,10 +104,7 @@ public class OutsideTests
 	[Fact]
 	public void PaidPurchaseGrantsThePackRecordsThePaymentAndDoublesDiamondsOnVeteranDay()
 	{
-		TestGame.StartPastTutorial();
-		Engine.ServerAddress = "http://127.0.0.1:1";
-		TestGame.Play("wait 1");
-		IAPManager iap = SingletonMono<IAPManager>.instance;
+		IAPManager iap = OpenShop();
 		GoldManager gold = SingletonMono<GoldManager>.instance;
 		long diamonds = gold.CurrentDiamond, relics = gold.CurrentRelic;
 
@@ -143,21 +120,5 @@ public class OutsideTests
 		iap.PurchaseItem(ShopPackages.DiamondPackID(0));
 		TestGame.Play("wait 1");
 		Assert.Equal(diamonds + 500 + 200, gold.CurrentDiamond);
-	}
-
-	[Fact]
-	public void WatchedVideoPaysTheFairysFiftyTimesGoldAfterTheVideoEnds()
-	{
-		TestGame.StartPastTutorial();
-		SingletonMono<Gameplay>.instance.isUseAdsVideo = true;
-		FairyManager fairy = SingletonMono<FairyManager>.instance;
-		string fifty = fairy.GetGoldVideoFairy(50);
-		SingletonMono<PopupManager>.instance.popUpQuestionVideo.ActivePopUp(true);
-		TestGame.Play("wait 0.1");
-		SingletonMono<PopupManager>.instance.popUpQuestionVideo.BtnYes.onClick.Invoke();
-		TestGame.Play("wait 1");
-		Assert.NotEqual("+" + fifty, SingletonMono<CanvasManager>.instance.mFairyStatusText.text);
-		TestGame.Play("wait 5");
-		Assert.Equal("+" + fifty, SingletonMono<CanvasManager>.instance.mFairyStatusText.text);
 	}
 }

@@ -129,10 +129,22 @@ public class ShopSkillTests
 		string dir = Engine.SaveFolder;
 		TestGame.Play("press DiamondSkillManager.OnOffAutoTap;wait 2");
 		Assert.Equal(hits, Singleton<GameParameter>.instance.mTotalHit);
-		TestGame.Play("quit");
-		TestGame.Start(dir);
-		Assert.Equal(1, SingletonMono<DiamondSkillManager>.instance.mAutoTapLvl);
-		Assert.False(SingletonMono<DiamondSkillManager>.instance.mAutoTapEnable);
+		// Restarted with a pet of +2 auto taps equipped, the rate counts it until it is taken off.
+		TestGame.Restart(dir, () =>
+		{
+			PlayerPrefs.SetString("SG_PETS", "{\"Pets\":[{\"PrefabID\":\"4\",\"skills\":[],\"base_value\":\"2\"}]}");
+			PlayerPrefs.SetInt("SG_CURRENT_PET_ID", 0);
+		});
+		DiamondSkillManager skills = SingletonMono<DiamondSkillManager>.instance;
+		Assert.Equal(1, skills.mAutoTapLvl);
+		Assert.False(skills.mAutoTapEnable);
+		Assert.Equal("Auto Tap 6 Tap/s", skills.mAutoTapDescriptionTxt.text);
+		hits = Singleton<GameParameter>.instance.mTotalHit;
+		// Two seconds at 6 a second; taps on a dying enemy are not counted, and 4 a second would give 8 at most.
+		TestGame.Play("press DiamondSkillManager.OnOffAutoTap;wait 2;press DiamondSkillManager.OnOffAutoTap");
+		Assert.InRange(Singleton<GameParameter>.instance.mTotalHit - hits, 9, 12);
+		TestGame.Play("press PetManager.UnequipPet");
+		Assert.Equal("Auto Tap 4 Tap/s", skills.mAutoTapDescriptionTxt.text);
 	}
 
 	[Fact]
