@@ -139,10 +139,11 @@ public class ShopSkillTests
 		Assert.Equal(1, skills.mAutoTapLvl);
 		Assert.False(skills.mAutoTapEnable);
 		Assert.Equal("Auto Tap 6 Tap/s", skills.mAutoTapDescriptionTxt.text);
+		// Two seconds at 6 a second on the boss, which outlives them; 4 a second would give 8.
+		TestGame.Play("press EnemyManager.FightBoss;wait 1");
 		hits = Singleton<GameParameter>.instance.mTotalHit;
-		// Two seconds at 6 a second; taps on a dying enemy are not counted, and 4 a second would give 8 at most.
 		TestGame.Play("press DiamondSkillManager.OnOffAutoTap;wait 2;press DiamondSkillManager.OnOffAutoTap");
-		Assert.InRange(Singleton<GameParameter>.instance.mTotalHit - hits, 9, 12);
+		Assert.InRange(Singleton<GameParameter>.instance.mTotalHit - hits, 11, 12);
 		TestGame.Play("press PetManager.UnequipPet");
 		Assert.Equal("Auto Tap 4 Tap/s", skills.mAutoTapDescriptionTxt.text);
 	}
