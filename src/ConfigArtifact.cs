@@ -1,4 +1,5 @@
 using GFramework;
+using System.Globalization;
 using System.Collections.Generic;
 
 /// <summary>
@@ -35,9 +36,9 @@ public class ConfigArtifactRecord
 		this.FACTOR_VALUE_1 = int.Parse(strArray[index++]);
 		this.BASE_VALUE_2 = int.Parse(strArray[index++]);
 		this.FACTOR_VALUE_2 = int.Parse(strArray[index++]);
-		this.FACTOR_RELIC_1 = float.Parse(strArray[index++]);
-		this.FACTOR_RELIC_2 = float.Parse(strArray[index++]);
-		this.FACTOR_RELIC_3 = float.Parse(strArray[index++]);
+		this.FACTOR_RELIC_1 = float.Parse(strArray[index++], CultureInfo.InvariantCulture);
+		this.FACTOR_RELIC_2 = float.Parse(strArray[index++], CultureInfo.InvariantCulture);
+		this.FACTOR_RELIC_3 = float.Parse(strArray[index++], CultureInfo.InvariantCulture);
 	}
 }
 

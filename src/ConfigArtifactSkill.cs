@@ -26,7 +26,7 @@ public class ConfigArtifactSkillRecord
 public class ConfigArtifactSkill : GConfigDataTable<ConfigArtifactSkillRecord>
 {
     public ConfigArtifactSkill()
-        : base("ConfigArtifact")
+        : base("ConfigSkillArtifact")
 	{
 	}
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections.Generic;
 using GFramework;
 
@@ -51,9 +52,9 @@ public class ConfigHeroesRecord {
 		this.DISPLAY_NAME = strArray[index++];
 		this.DESCRIPTION = strArray[index++];
 		this.AVATAR = strArray[index++];
-		// float.Parse uses the current culture, so a device that uses a comma as the decimal
-		// separator reads "1.5" differently.
-		this.SPEED = float.Parse(strArray[index++]);
+		// The table writes decimals with a point, so they are read in the invariant culture
+		// whatever the device's decimal separator.
+		this.SPEED = float.Parse(strArray[index++], CultureInfo.InvariantCulture);
 		this.BASE_D = int.Parse(strArray[index++]);
 		this.RID_LV_D = int.Parse(strArray[index++]);
 		this.FACTOR_D_1 = strArray[index++];

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using GFramework;
 
 public class ConfigWishRecord{
@@ -8,15 +9,15 @@ public class ConfigWishRecord{
 	public int Num;
 	public float Per;
 	public ConfigWishRecord(string data){
-		// Five tab-separated columns. Per is parsed with float.Parse, which follows the current
-		// culture's decimal separator.
+		// Five tab-separated columns. Per is parsed in the invariant culture, as the table writes
+		// it with a decimal point.
 		string[] dataList = data.Replace("\r",string.Empty).Split('\t');
 		int i = 0;
 			ID = int.Parse(dataList[i++]);
 			Name = dataList[i++];
 			Kind = int.Parse(dataList[i++]);
 			Num = int.Parse(dataList[i++]);
-			Per = float.Parse(dataList[i++]);
+			Per = float.Parse(dataList[i++], CultureInfo.InvariantCulture);
 	}
 }
 

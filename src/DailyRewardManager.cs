@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using GFramework;
@@ -16,7 +17,7 @@ public class DailyRewardManager : Singleton<DailyRewardManager> {
         PopUpDailyReward popUp = SingletonMono<PopupManager>.instance.mPopUpDailyReward;
         mCurrentDay = Singleton<SaveGameManager>.instance.mSGDailyRewardDay;
         if (Singleton<SaveGameManager>.instance.mSGDailyRewardTime != string.Empty)
-            mDailyRewardDay = DateTime.Parse(Singleton<SaveGameManager>.instance.mSGDailyRewardTime);
+            mDailyRewardDay = DateTime.Parse(Singleton<SaveGameManager>.instance.mSGDailyRewardTime, CultureInfo.InvariantCulture);
         else mDailyRewardDay = DateTime.Now.AddDays(-1);
         List<ConfigDailyRewardRecord> confs = Singleton<ConfigManager>.instance.configDailyReward.GetConfigDailyRewards();
         // Assumes the config has at least 20 entries. Days before mCurrentDay are marked collected

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System;
 using DG.Tweening;
 using UnityEngine.UI;
@@ -67,7 +68,7 @@ public class DiamondSkillManager : SingletonMono<DiamondSkillManager> {
         mOnGuardianShield = Singleton<SaveGameManager>.instance.mSGOnGuardianShield > 0;
         if (mOnGuardianShield)
         {
-            mEndGuardianShieldTime = DateTime.Parse(Singleton<SaveGameManager>.instance.mSGEndGuardianShieldTime);
+            mEndGuardianShieldTime = DateTime.Parse(Singleton<SaveGameManager>.instance.mSGEndGuardianShieldTime, CultureInfo.InvariantCulture);
             Singleton<HeroManager>.instance.EnableSheild(mOnGuardianShield);
         }
 

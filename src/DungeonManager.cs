@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using TapOrcUtility;
@@ -24,7 +25,7 @@ public class DungeonManager : Singleton<DungeonManager>
             mDungeonBossHP = new TapOrcNumber(Singleton<SaveGameManager>.instance.mSGDungeonBossHP);
         }
         if (Singleton<SaveGameManager>.instance.mSGDungeonTime != string.Empty)
-            mDungeonTime = DateTime.Parse(Singleton<SaveGameManager>.instance.mSGDungeonTime);
+            mDungeonTime = DateTime.Parse(Singleton<SaveGameManager>.instance.mSGDungeonTime, CultureInfo.InvariantCulture);
         else
             mDungeonTime = DateTime.Now;
         mDungeonMode = Singleton<SaveGameManager>.instance.mSGDungeonMode;

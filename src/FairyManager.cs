@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using GFramework;
@@ -84,7 +85,7 @@ public class FairyManager : SingletonMono<FairyManager>
         else
         {
             // DateTime.Parse throws FormatException if the saved text is not a date.
-            mDoubleFairyTime = DateTime.Parse(Singleton<SaveGameManager>.instance.mSGDoubleFairyTime);
+            mDoubleFairyTime = DateTime.Parse(Singleton<SaveGameManager>.instance.mSGDoubleFairyTime, CultureInfo.InvariantCulture);
         }
     }
 
@@ -244,7 +245,7 @@ public class FairyManager : SingletonMono<FairyManager>
     {
         if (mFairy)
         {
-            Destroy(mFairy);
+            Destroy(mFairy.gameObject);
         }
     }
 

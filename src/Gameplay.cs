@@ -233,8 +233,9 @@ public class Gameplay : SingletonMono<Gameplay>
                 Singleton<GameParameter>.instance.mHighestLevel = mCurrentMap;
             }
 
-			// The dungeon button shows from map 40, only while mDungeonTime is not in the future.
-			if (mCurrentMap >= 40)
+			// The dungeon button shows from map 40 when the dungeon is enabled, only while mDungeonTime
+			// is not in the future.
+			if (mCurrentMap >= 40 && SingletonMono<CanvasManager>.instance.EnableDungeon)
 				SingletonMono<CanvasManager>.instance.mDungeonBtn.gameObject.SetActive(Singleton<DungeonManager>.instance.mDungeonTime.CompareTo(DateTime.Now) <= 0);
             
 			// Saves only when the map advanced.

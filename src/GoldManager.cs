@@ -293,9 +293,9 @@ public class GoldManager : SingletonMono<GoldManager>
 			DiamondController component = gameObject.GetComponent<DiamondController>();
 			component.mStartPos = pos;
 			component.mTargetPos = mDiamondTarget.transform.position;
-			// Each of the five diamonds carries num / 5 in integer division: num 12 gives five
-			// diamonds of 2, 10 in all.
-			component.mDiamondValue = num / 5;
+			// The five diamonds share num, the first num % 5 of them one more: num 12 gives
+			// 3, 3, 2, 2, 2.
+			component.mDiamondValue = num / 5 + (i < num % 5 ? 1 : 0);
 		}
 	}
 

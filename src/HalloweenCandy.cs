@@ -30,8 +30,11 @@ public class HalloweenCandy : MonoBehaviour
 
 	public void OnDone()
 	{
-		SingletonMono<PetManager>.instance.AddNormalEgg(1);
-		SingletonMono<GoldManager>.instance.AddHalloweenCandy(mCandyValue);
+		// A boss's egg carries no candy; a candy is counted and gives no egg.
+		if (mCandyValue == 0)
+			SingletonMono<PetManager>.instance.AddNormalEgg(1);
+		else
+			SingletonMono<GoldManager>.instance.AddHalloweenCandy(mCandyValue);
 		Object.Destroy(base.gameObject);
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections.Generic;
 using System;
 using System.Text.RegularExpressions;
@@ -130,7 +131,7 @@ public class HeroController : MonoBehaviour {
 			string[] savedHero = HeroManager.instance.mHeroInfoList [mHeroID].Split('-');
 			// The saved hero string is split on '-': index 0 is the level, the next entries are
 			// one flag per skill, and the last entry is the remaining death timer.
-			mDieTimer = float.Parse(savedHero[savedHero.Length - 1]);
+			mDieTimer = float.Parse(savedHero[savedHero.Length - 1], CultureInfo.InvariantCulture);
 			int levelUp = int.Parse (savedHero [0]);
 			if (levelUp > 0) {
 				// The stored base damage is reused only when the first three characters of the
@@ -142,21 +143,20 @@ public class HeroController : MonoBehaviour {
 				}
 				if(mBaseDamage == 0)
 				{
-					// The increment has to be recomputed before each LevelUp(), because LevelUp()
-					// adds the increment for the current level.
-					for (int i = 0; i < levelUp; i++) {
+					// The base damage is rebuilt by adding each level's increment, recomputed for
+					// that level, without LevelUp(): a load counts no daily mission, buys nothing
+					// and shows no appear effect.
+					for (mHeroLevel = 0; mHeroLevel < levelUp; mHeroLevel++) {
 						UpdateIncrDamageAndGold ();
-						LevelUp ();
+						mBaseDamage += mBaseIncrDamage;
 					}
-				} else
-				{
-					// This path sets the level directly and skips LevelUp(), so the avatar colour
-					// and the attack loop are set up here instead.
-					mUITabElement.mAvatar.color = Color.white;
-					mHeroLevel = levelUp;
-					UpdateIncrDamageAndGold ();
-					StartAttack ();
 				}
+				// The level is set directly, skipping LevelUp(), so the avatar colour and the
+				// attack loop are set up here instead.
+				mUITabElement.mAvatar.color = Color.white;
+				mHeroLevel = levelUp;
+				UpdateIncrDamageAndGold ();
+				StartAttack ();
 			}
 						
 			for (int i = 0; i < mHeroSkills.Count; i++) {

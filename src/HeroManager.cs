@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections.Generic;
 
 /// <summary>
@@ -210,7 +211,7 @@ public class HeroManager : GFramework.Singleton<HeroManager> {
 
 			// Each record ends with ';' to match the Split in Init. Two heroes therefore split
 			// into three parts, the last one empty.
-			info += hero.HeroLevel + hero.GetSkillStatus() + '-' + hero.DieTimer + ';';
+			info += hero.HeroLevel + hero.GetSkillStatus() + '-' + hero.DieTimer.ToString(CultureInfo.InvariantCulture) + ';';
 		}
 
 		return info;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Collections.Generic;
 using GFramework;
 using TapOrcUtility;
@@ -476,8 +477,9 @@ public class MCSkill
 				{
 					mOnDuration = false;
 					mOnCooldown = true;
-					// mDurationTimer is zero or negative here.
-					mCooldownTimer -= mDurationTimer;
+					// mDurationTimer is zero or negative here; the overshoot counts against the
+					// cooldown.
+					mCooldownTimer += mDurationTimer;
 					OnEndSkillDuration();
 					mSkillBtn.mDurationSlider.gameObject.SetActive(false);
 					mSkillBtn.mCooldownSlider.gameObject.SetActive(true);
@@ -509,6 +511,7 @@ public class MCSkill
 			mCooldownTimer -= dt;
 			if (mCooldownTimer <= 0)
 			{
+				mOnCooldown = false;
 				mSkillBtn.mSkillBtn.interactable = true;
 				mSkillBtn.mCooldownSlider.gameObject.SetActive(false);
 				mSkillBtn.mTimerTxt.gameObject.SetActive(false);
@@ -737,7 +740,7 @@ public class MCSkillManager : Singleton<MCSkillManager>
 			{
 				skill.SetLevel(int.Parse(mcSkillLvlSaveData[2 * rec.SKILL_ID]));
 				// Time spent away is taken off the saved cooldown, and the result is clamped at 0.
-				float timeLeft = float.Parse(mcSkillLvlSaveData[2 * rec.SKILL_ID + 1]) - offTime;
+				float timeLeft = float.Parse(mcSkillLvlSaveData[2 * rec.SKILL_ID + 1], CultureInfo.InvariantCulture) - offTime;
 				if (timeLeft < 0)
 				{
 					timeLeft = 0;
@@ -856,7 +859,7 @@ public class MCSkillManager : Singleton<MCSkillManager>
 		{
 			// CooldownTimer is clamped at 0, so a negative remainder is never saved. Pairs are
 			// written in list order, which matches how Init reads them.
-			saveStr += '-' + mMCSkillList[i].MCSkillLevel.ToString() + '-' + mMCSkillList[i].CooldownTimer.ToString();
+			saveStr += '-' + mMCSkillList[i].MCSkillLevel.ToString() + '-' + mMCSkillList[i].CooldownTimer.ToString(CultureInfo.InvariantCulture);
 		}
 
 		// This drops the leading '-' added by the first pair.

@@ -589,6 +589,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 		Singleton<MCSkillManager>.instance.Prestige();
 		Singleton<HeroManager>.instance.Prestige();
 		SingletonMono<EnemyManager>.instance.Prestige();
+		SingletonMono<FairyManager>.instance.Prestige();
 
 		Singleton<GameParameter>.instance.Refresh();
 

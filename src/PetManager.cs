@@ -322,14 +322,14 @@ public class PetManager : SingletonMono<PetManager>
         var configPetSkill = ConfigManager.instance.configSkillPet.GetConfigSkillPets()[petSkillId];
         mNewPet.AddSkill(petSkillId, configPetSkill.MIN_VALUE);
 
-        // There is a 10% chance of a second skill. If the roll hits the first skill, it shifts to
-        // the next ID, wrapping modulo NUM_PET_SKILL, so the pet never gets the same skill twice.
+        // There is a 10% chance of a second skill, drawn evenly from the other skills: a roll at
+        // or past the first skill shifts one ID up, so the pet never gets the same skill twice.
         if (Random.Range(0f, 1f) < 0.1f)
         {
             int petSkillId2 = Random.Range(0, NUM_PET_SKILL - 1);
 
-            if (petSkillId2 == petSkillId)
-                petSkillId2 = (petSkillId + 1) % NUM_PET_SKILL;
+            if (petSkillId2 >= petSkillId)
+                petSkillId2++;
 
             configPetSkill = ConfigManager.instance.configSkillPet.GetConfigSkillPets()[petSkillId2];
             mNewPet.AddSkill(petSkillId2, configPetSkill.MIN_VALUE);

@@ -71,7 +71,7 @@ public class PopUpDailyMissionManager : PopupBase
     {
         ConfigDailyMissionRecord mConfigDailyMission = Singleton<ConfigManager>.instance.configDailyMission.GetConfigDaylyMission(id);
 
-        if (Singleton<SaveGameManager>.instance.getCurActionMission(id) < mConfigDailyMission.TargetAction || Singleton<SaveGameManager>.instance.getCurActionMission(id) != -1)
+        if (Singleton<SaveGameManager>.instance.getCurActionMission(id) < mConfigDailyMission.TargetAction && Singleton<SaveGameManager>.instance.getCurActionMission(id) != -1)
         {
             Singleton<SaveGameManager>.instance.UpdateAction(id, 1);
         }
@@ -169,7 +169,11 @@ public class PopUpDailyMissionManager : PopupBase
             mUIPopUpDailyMissionEle.gameObject.SetActive(false);
         }
 
-        SingletonMono<CanvasManager>.instance.IconNewDailyMission.SetActive(false);
+        // The icon stays while another mission's reward is still to claim.
+        bool claimable = false;
+        for (int i = 0; i < 6; i++)
+            claimable |= Singleton<SaveGameManager>.instance.getCurActionMission(i) >= Singleton<ConfigManager>.instance.configDailyMission.GetConfigDaylyMission(i).TargetAction;
+        SingletonMono<CanvasManager>.instance.IconNewDailyMission.SetActive(claimable);
     }
 
     public void AddDiamondEfx(Vector3 pos, int d, int numDiamond)
@@ -184,7 +188,7 @@ public class PopUpDailyMissionManager : PopupBase
             mDiamondController.mAutoTween = true;
             mDiamondController.mStartPos = pos;
             mDiamondController.mTargetPos = mDiamondIconImage.gameObject.transform.position;
-            mDiamondController.mDiamondValue = d / numDiamond;
+            mDiamondController.mDiamondValue = d / numDiamond + (i < d % numDiamond ? 1 : 0);
         }
     }
 

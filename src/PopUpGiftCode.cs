@@ -75,8 +75,10 @@ public class PopUpGiftCode : PopupBase
             {
                 if (mRequest.error == null)
                 {
-                    JSONNode response = JSONNode.Parse(mRequest.text);
-                    if (response["diamond"] != null && response["relic"] != null)
+                    // A body that is no JSON object, such as an error page, is a wrong answer.
+                    JSONNode response = null;
+                    try { response = JSONNode.Parse(mRequest.text); } catch (System.Exception) { }
+                    if (response != null && response["diamond"] != null && response["relic"] != null)
                     {
                         int diamond = response["diamond"].AsInt;
                         int relic = response["relic"].AsInt;
@@ -110,6 +112,7 @@ public class PopUpGiftCode : PopupBase
                     mText.text = "Wrong giftcode!! Please check your code and your connection!!!";
                 }
 
+                mRequest.Dispose();
                 mRequest = null;
                 mSendBtn.interactable = true;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Text;
 using GFramework;
@@ -300,16 +301,16 @@ public class SaveGameManager : Singleton<SaveGameManager>
         mSGOnGuardianShield = 0;
         if (DiamondSkillManager.instance.mOnGuardianShield)
             mSGOnGuardianShield = 1;
-        mSGEndGuardianShieldTime = DiamondSkillManager.instance.mEndGuardianShieldTime.ToString();
+        mSGEndGuardianShieldTime = DiamondSkillManager.instance.mEndGuardianShieldTime.ToString(CultureInfo.InvariantCulture);
         mSGAutoTapLvl = DiamondSkillManager.instance.mAutoTapLvl;
         mSGFreePeak = DiamondSkillManager.instance.GetFreePeakSave();
         mSGDungeonDay = DungeonManager.instance.mCurrentDay;
-        mSGDungeonTime = DungeonManager.instance.mDungeonTime.ToString();
+        mSGDungeonTime = DungeonManager.instance.mDungeonTime.ToString(CultureInfo.InvariantCulture);
         mSGDungeonBossHP = DungeonManager.instance.mDungeonBossHP.ToSaveString();
         mSGDungeonMode = DungeonManager.instance.mDungeonMode;
         mSGBaseDmg = MainCharacter.instance.MCBaseDame.ToSaveString();
         mSGHeroesBaseDmg = HeroManager.instance.GetBaseDmgToSave();
-        mSGDoubleFairyTime = FairyManager.instance.mDoubleFairyTime.ToString();
+        mSGDoubleFairyTime = FairyManager.instance.mDoubleFairyTime.ToString(CultureInfo.InvariantCulture);
         mSGCollectedReward = HalloweenManager.instance.mCollectedReward;
         mSGCurrentPetID = PetManager.instance.CurrentPetID;
         mSGPets = PetManager.instance.GetSaveString();
@@ -318,27 +319,27 @@ public class SaveGameManager : Singleton<SaveGameManager>
         mSGNumLegendEgg = PetManager.instance.NumLegendEgg;
         mSGNumPrestiged = Gameplay.instance.NumPrestige;
         mSGDailyRewardDay = DailyRewardManager.instance.mCurrentDay;
-        mSGDailyRewardTime = DailyRewardManager.instance.mDailyRewardDay.ToString();
+        mSGDailyRewardTime = DailyRewardManager.instance.mDailyRewardDay.ToString(CultureInfo.InvariantCulture);
         mSGNoelCollectedReward = NoelManager.instance.mCollectedReward;
     }
 
     public void SaveInterruptTime()
     {
-        PlayerPrefs.SetString("FREE_GOLD_TIME", DateTime.Now.ToString());
+        PlayerPrefs.SetString("FREE_GOLD_TIME", DateTime.Now.ToString(CultureInfo.InvariantCulture));
     }
 
     /// <summary>
     /// Returns the time saved by SaveInterruptTime. If there is none but SYSTEM_TIME exists, it
     /// returns one day ago so the caller sees a full day elapsed. Otherwise it returns now, meaning
-    /// nothing elapsed. The string is parsed with the current culture, the same one
-    /// DateTime.ToString used to write it.
+    /// nothing elapsed. The string is written and parsed in the invariant culture, so a change of
+    /// the device's language or region reads it the same.
     /// </summary>
     public DateTime GetInterruptTime()
     {
         string _save = PlayerPrefs.GetString("FREE_GOLD_TIME");
         if (_save != string.Empty)
         {
-            DateTime _dt = DateTime.Parse(_save);
+            DateTime _dt = DateTime.Parse(_save, CultureInfo.InvariantCulture);
             return _dt;
         }
         else

@@ -24,9 +24,8 @@ public class SpriteLoader : GFramework.Singleton<SpriteLoader> {
 		sprites = Resources.LoadAll<Sprite>(path);
 		foreach (var sprite in sprites)
 		{
-			// Dictionary.Add throws if the same key is added twice, so preloading one path twice,
-			// or two sprites with the same name in one folder, fails.
-			mSpriteDict.Add(path + '\\' + sprite.name, sprite);
+			// A sprite already held under the same path and name is replaced.
+			mSpriteDict[path + '\\' + sprite.name] = sprite;
 		}
 	}
 

@@ -27,6 +27,9 @@ public class TreasureController : MonoBehaviour {
 	}
 
 	void OnCollisionEnter2D(Collision2D col) {
+		// Only the first landing opens the treasure and pays.
+		if (mTimer > 0)
+			return;
         if (!mIsHalloweenEvent) {
             gameObject.GetComponent<SpriteRenderer>().sprite = mOpenTreasureSpr;
         }

@@ -163,8 +163,6 @@ public class UIWish : PopupBase
 				}
 				break;
 			case 1://quay chậm bắt đầu quay đến số
-				// countTimeStep2 is never reset here, so on later spins this step ends as soon as
-				// the highlight passes slot 10.
 				if (countTimeStep2 > 1 && indexItemChange > 10)
 				{
 					ImgChoose.position = ListTransItems[0].position;
@@ -194,9 +192,9 @@ public class UIWish : PopupBase
 					{
 						indexItemChange++;
 						ImgChoose.position = ListTransItems[indexItemChange].position;
-						// The wait shrinks as the index grows. If inctimeStep * index exceeds
-						// incTime, the highlight moves every frame.
-						timeChange = Time.time + incTime - (inctimeStep * indexItemChange);
+						// The wait grows with the index, so the highlight slows onto the chosen
+						// slot.
+						timeChange = Time.time + incTime + (inctimeStep * indexItemChange);
 					}
 				}
 				else
@@ -271,6 +269,7 @@ public class UIWish : PopupBase
 		}
 		step = 0;
 		indexItemChange = 0;
+		countTimeStep2 = 0;
 		timeChange = Time.time + incTime;
 		isOpen = false;
         if (isNormal)
@@ -352,7 +351,7 @@ public class UIWish : PopupBase
             ctrl.mAutoTween = true;
 
             ctrl.mStartPos = new Vector3(pos.x, pos.y, -19.9F);
-            ctrl.mTargetPos = new Vector3(mCoinIconImage.gameObject.transform.position.x, mCoinIconImage.gameObject.transform.position.y, -19.9F);
+            ctrl.mTargetPos = new Vector3(mDiamondIconImage.gameObject.transform.position.x, mDiamondIconImage.gameObject.transform.position.y, -19.9F);
             // Integer division: any remainder of d / numDiamond is dropped.
             ctrl.mDiamondValue = d / numDiamond;
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace TapOrcUtility
@@ -147,7 +148,7 @@ namespace TapOrcUtility
 			{
 				mE = number.Length - 1;
 				number = number.Insert(1, ".");
-				mNumber = double.Parse(number);
+				mNumber = double.Parse(number, CultureInfo.InvariantCulture);
 			}
 			else
 			{

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using GFramework;
 using TapOrcUtility;
@@ -52,6 +53,25 @@ public class ConfigTests
 		Assert.Equal(20, rewards.Count);
 		Assert.Equal(19, config.configDailyReward.GetConfigDailyReward(19).DAY);
 		Assert.Equal(rewards[7], config.configDailyReward.GetConfigDailyReward(7));
+	}
+
+	[Fact]
+	public void ADeviceThatWritesACommaForTheDecimalPointReadsTheTablesAlike()
+	{
+		float[] speeds = config.configHeroes.GetConfigHeroes().Select(h => h.SPEED).ToArray();
+		float[] relics = config.configArtifact.GetConfigArtifact().Select(a => a.FACTOR_RELIC_1).ToArray();
+		CultureInfo device = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			config.Init();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = device;
+		}
+		Assert.Equal(speeds, config.configHeroes.GetConfigHeroes().Select(h => h.SPEED));
+		Assert.Equal(relics, config.configArtifact.GetConfigArtifact().Select(a => a.FACTOR_RELIC_1));
 	}
 
 	[Fact]

@@ -125,7 +125,8 @@ public class DailyTests
 	public void ThreeHundredTapsCompleteTheTapMissionAndItsRewardPaysGold()
 	{
 		TestGame.StartPlaying();
-		for (int i = 0; i < 300; i++)
+		// A tap past the target counts no more.
+		for (int i = 0; i < 301; i++)
 		{
 			TestGame.Play("tap 100 100");
 		}

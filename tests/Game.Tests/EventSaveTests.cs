@@ -118,9 +118,11 @@ public class EventSaveTests
 		Assert.Contains("Halloween/witch", TestGame.Find<FairyController>().name);
 		Assert.Contains("popup: PopUpHalloween", TestGame.Play("press OnlineServiceManager.OnEventBtn;show"));
 		TestGame.Play("key escape");
-		// A killed enemy's dropped candy counts toward the Halloween rewards.
+		// A killed enemy's dropped candy counts toward the Halloween rewards; it is no egg.
+		int eggs = SingletonMono<PetManager>.instance.NumNormalEgg;
 		TestGame.Play(KillEnemy);
 		Assert.Equal(1, SingletonMono<GoldManager>.instance.CurrentHallowenCandy);
+		Assert.Equal(eggs, SingletonMono<PetManager>.instance.NumNormalEgg);
 
 		Poll("None");
 		Assert.False(OnlineServiceManager.instance.IsOnEventHalloween);

@@ -154,6 +154,12 @@ public class FightTests
 		dungeon.mDungeonTime = DateTime.Now.AddSeconds(-1);
 		Game.GoToNewMap();
 		Assert.True(Canvas.mDungeonBtn.gameObject.activeSelf);
+
+		// A scene with the dungeon off hides the button at the start, and a new map leaves it hidden.
+		Canvas.EnableDungeon = false;
+		Canvas.mDungeonBtn.gameObject.SetActive(false);
+		Game.GoToNewMap();
+		Assert.False(Canvas.mDungeonBtn.gameObject.activeSelf);
 	}
 
 	// ---- Job 4: main character level-up ----
@@ -294,7 +300,10 @@ public class FightTests
 	public void PrestigeGivesTheRelicsShownAndStartsAgainFromMap1()
 	{
 		string dir = TestGame.StartPastTutorial();
-		for (int i = 0; i < 5; i++) Game.GoToNewMap();
+		for (int i = 0; i < 9; i++) Game.GoToNewMap();
+		// From map 10 a fairy flies by; prestige takes it away.
+		TestGame.Play("wait 41");
+		GameObject fairy = TestGame.Find<FairyController>().gameObject;
 		LevelUpMC(6);
 		Assert.Equal(604, MC.MCLevel);
 		// Aldric's first skill adds to his own damage; prestige takes it away with his levels.
@@ -315,6 +324,7 @@ public class FightTests
 		Assert.DoesNotContain("popup: PopUpQuestionPrestige", shown);
 		Assert.Contains("CanvasManager/mCurMapTxt: 1", shown);
 		Assert.Contains("CanvasManager/mTotalGold: 0", shown);
+		Assert.True(fairy == null);
 		Assert.Equal(1, MC.MCLevel);
 		Assert.Equal(2L, Gold.CurrentRelic);
 		Assert.Equal(1, Game.NumPrestige);

@@ -1,5 +1,7 @@
+using System.Globalization;
 using GFramework;
 using TapOrcUtility;
+using UnityEngine;
 using Xunit;
 
 public class HeroTests
@@ -138,6 +140,13 @@ public class HeroTests
 		Assert.Contains("PopupManager/mPopUpInfoHeroes/mHeroLevelTxt: 1", shown);
 	}
 
+	/// <summary>The save's dates, to the second.</summary>
+	static string SavedDates()
+	{
+		return Singleton<DungeonManager>.instance.mDungeonTime.ToString("s") + Singleton<DailyRewardManager>.instance.mDailyRewardDay.ToString("s")
+			+ SingletonMono<FairyManager>.instance.mDoubleFairyTime.ToString("s") + SingletonMono<DiamondSkillManager>.instance.mEndGuardianShieldTime.ToString("s");
+	}
+
 	[Fact]
 	public void LevelsSkillsAndDeathComeBackAfterARestart()
 	{
@@ -151,9 +160,22 @@ public class HeroTests
 		Singleton<HeroManager>.instance.KillRandomHero("orc");
 		int dead = Singleton<HeroManager>.instance.HeroesDieIDList[0];
 		float deathTime = Hero(dead).DieTimer;
+		int levelled = Singleton<SaveGameManager>.instance.getCurActionMission(2);
 		TestGame.Play("wait 30;quit");
+		string dates = SavedDates();
 
-		TestGame.Start(dir);
+		// The device now writes decimals with a comma and dates day first; the save reads the same.
+		CultureInfo device = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			TestGame.Start(dir);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = device;
+		}
+		Assert.Equal(dates, SavedDates());
 		Assert.Equal(11, Hero(0).HeroLevel);
 		Assert.True(Hero(0).GetHeroSkill(0).IsLearned());
 		Assert.False(Hero(0).GetHeroSkill(1).IsLearned());
@@ -165,5 +187,11 @@ public class HeroTests
 		// The time left is saved, not the whole death time.
 		TestGame.Play("wait 0.1");
 		Assert.InRange(Hero(dead).DieTimer, deathTime - 35, deathTime - 30);
+
+		// A save of another version rebuilds the damage level by level, and counts no level-ups.
+		TestGame.Restart(dir, () => PlayerPrefs.SetString("GAME_VERSION", "1.0.0"));
+		Assert.Equal(11, Hero(0).HeroLevel);
+		Assert.Equal(dps, Hero(0).RealDamageStr);
+		Assert.Equal(levelled, Singleton<SaveGameManager>.instance.getCurActionMission(2));
 	}
 }
