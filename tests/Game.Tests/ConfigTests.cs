@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using GFramework;
 using TapOrcUtility;
@@ -60,16 +59,7 @@ public class ConfigTests
 	{
 		float[] speeds = config.configHeroes.GetConfigHeroes().Select(h => h.SPEED).ToArray();
 		float[] relics = config.configArtifact.GetConfigArtifact().Select(a => a.FACTOR_RELIC_1).ToArray();
-		CultureInfo device = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		try
-		{
-			config.Init();
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = device;
-		}
+		TestGame.InCulture("de-DE", config.Init);
 		Assert.Equal(speeds, config.configHeroes.GetConfigHeroes().Select(h => h.SPEED));
 		Assert.Equal(relics, config.configArtifact.GetConfigArtifact().Select(a => a.FACTOR_RELIC_1));
 	}

@@ -1,4 +1,3 @@
-using System.Globalization;
 using GFramework;
 using TapOrcUtility;
 using UnityEngine;
@@ -165,16 +164,7 @@ public class HeroTests
 		string dates = SavedDates();
 
 		// The device now writes decimals with a comma and dates day first; the save reads the same.
-		CultureInfo device = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		try
-		{
-			TestGame.Start(dir);
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = device;
-		}
+		TestGame.InCulture("de-DE", () => TestGame.Start(dir));
 		Assert.Equal(dates, SavedDates());
 		Assert.Equal(11, Hero(0).HeroLevel);
 		Assert.True(Hero(0).GetHeroSkill(0).IsLearned());

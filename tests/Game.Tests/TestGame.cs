@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -75,6 +76,21 @@ public static class TestGame
 			PlayerPrefs.Save();
 		}
 		Start(dir);
+	}
+
+	/// <summary>Runs the action as on a device set to that culture, then sets the test's back.</summary>
+	public static void InCulture(string name, Action run)
+	{
+		CultureInfo device = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo(name);
+		try
+		{
+			run();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = device;
+		}
 	}
 
 	/// <summary>The tap command on the screen point of a world position.</summary>
