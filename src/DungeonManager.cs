@@ -13,7 +13,7 @@ public class DungeonManager : Singleton<DungeonManager>
     public static int DUNGEON_NUM_DAY = 5;
     static int MAX_DUNGEON_MODE = 2;
     string[] ModeNames = { "Normal", "Hard", "Hell" };
-    public TapOrcNumber mDungeonBossHP = (TapOrcNumber)0;
+    public TapOrcNumber mDungeonBossHP = 0;
 
     public void Init()
     {
@@ -29,15 +29,15 @@ public class DungeonManager : Singleton<DungeonManager>
         else
             mDungeonTime = DateTime.Now;
         mDungeonMode = Singleton<SaveGameManager>.instance.mSGDungeonMode;
-        int n = 0;
-        // This advances the dungeon time in whole days until it is within the last 24 hours; n
-        // counts the days skipped.
+        int skippedDays = 0;
+        // This advances the dungeon time in whole days until it is within the last 24 hours;
+        // skippedDays counts the days skipped.
         while (mDungeonTime.CompareTo(DateTime.Now.AddDays(-1)) <= 0)
         {
-            n++;
+            skippedDays++;
             mDungeonTime = mDungeonTime.AddDays(1);
         }
-        if (n > 0)
+        if (skippedDays > 0)
         {
             // If progress was made in the skipped period, the day advances once, no matter how
             // many days passed; the mode always resets.
@@ -148,7 +148,7 @@ public class DungeonManager : Singleton<DungeonManager>
         // Clearing a mode unlocks the next one. After Hell (2) the day advances, the mode wraps to
         // Normal, and the dungeon locks for a day.
         mDungeonMode++;
-        mDungeonBossHP = (TapOrcNumber)0;
+        mDungeonBossHP = 0;
         if (mDungeonMode > MAX_DUNGEON_MODE)
         {
             mDungeonMode = 0;

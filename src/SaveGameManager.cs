@@ -168,9 +168,9 @@ public class SaveGameManager : Singleton<SaveGameManager>
         if (_heroAct != string.Empty)
         {
             string[] _infoSplit = _heroAct.Split(';');
-            foreach (string _id in _infoSplit)
+            foreach (string _baseDmg in _infoSplit)
             {
-                mSGHeroesBaseDmg.Add(_id);
+                mSGHeroesBaseDmg.Add(_baseDmg);
             }
         }
         mSGDoubleFairyTime = PlayerPrefs.GetString("SG_DOUBLE_FAIRY_TIME", string.Empty);
@@ -247,9 +247,9 @@ public class SaveGameManager : Singleton<SaveGameManager>
         PlayerPrefs.SetInt("SG_DUNGEON_MODE", mSGDungeonMode);
         PlayerPrefs.SetString("SG_MC_BASE_DMG", mSGBaseDmg);
         _heroActive = string.Empty;
-        foreach (string _id in mSGHeroesBaseDmg)
+        foreach (string _baseDmg in mSGHeroesBaseDmg)
         {
-            _heroActive += _id + ';';
+            _heroActive += _baseDmg + ';';
         }
         if (_heroActive.Length != 0)
             _heroActive = _heroActive.Remove(_heroActive.Length - 1);
@@ -339,8 +339,7 @@ public class SaveGameManager : Singleton<SaveGameManager>
         string _save = PlayerPrefs.GetString("FREE_GOLD_TIME");
         if (_save != string.Empty)
         {
-            DateTime _dt = DateTime.Parse(_save, CultureInfo.InvariantCulture);
-            return _dt;
+            return DateTime.Parse(_save, CultureInfo.InvariantCulture);
         }
         else
         {
@@ -622,7 +621,7 @@ public class SaveGameManager : Singleton<SaveGameManager>
     /// </summary>
     public void LoadSaveDailyMission()
     {
-        bool isOriginalDay = false;
+        bool isNewDay = false;
 
         if (PlayerPrefs.GetString(nameSaveDailyMission) != string.Empty)
         {
@@ -632,15 +631,15 @@ public class SaveGameManager : Singleton<SaveGameManager>
 
             if (MonthDailyMission == System.DateTime.Now.Month && YearDailyMission == System.DateTime.Now.Year && DayDailyMission != System.DateTime.Now.Day)
             {
-                isOriginalDay = true;
+                isNewDay = true;
             }
             else if (MonthDailyMission != System.DateTime.Now.Month || YearDailyMission != System.DateTime.Now.Year)
             {
-                isOriginalDay = true;
+                isNewDay = true;
             }
         }
 
-        if (PlayerPrefs.GetString(nameSaveDailyMission) == string.Empty || isOriginalDay)
+        if (PlayerPrefs.GetString(nameSaveDailyMission) == string.Empty || isNewDay)
         {
             Debug.Log("No Save DAILYMISSION");
 
@@ -669,15 +668,15 @@ public class SaveGameManager : Singleton<SaveGameManager>
                 {
                     // This reads exactly six entries. SetSaveActionDailyMission always writes six,
                     // so a shorter string throws here.
-                    int _heroID = int.Parse(_infoSplit[i]);
+                    int _count = int.Parse(_infoSplit[i]);
 
                     if (mDicActionDailyMission.ContainsKey(i))
                     {
-                        mDicActionDailyMission[i] = _heroID;
+                        mDicActionDailyMission[i] = _count;
                     }
                     else
                     {
-                        mDicActionDailyMission.Add(i, _heroID);
+                        mDicActionDailyMission.Add(i, _count);
                     }
                 }
             }
@@ -794,21 +793,21 @@ public class SaveGameManager : Singleton<SaveGameManager>
         // Rewriting this key keeps the "has save" check non-empty. It does not change the Day,
         // Month or Year ints used for resets.
         PlayerPrefs.SetString(nameSaveDailyMission, System.DateTime.Now.ToString());
-        string _heroAct = string.Empty;
+        string _save = string.Empty;
         for (int i = 0; i < 6; i++)
         {
             if (mDicActionDailyMission.ContainsKey(i))
             {
-                _heroAct += mDicActionDailyMission[i].ToString() + ';';
+                _save += mDicActionDailyMission[i].ToString() + ';';
             }
             else
             {
-                _heroAct += "0" + ';';
+                _save += "0" + ';';
             }
         }
-        if (_heroAct.Length != 0)
-            _heroAct = _heroAct.Remove(_heroAct.Length - 1);
-        PlayerPrefs.SetString(nameSaveDailyMission + "LIST_ACTION_MISSION", _heroAct);
+        if (_save.Length != 0)
+            _save = _save.Remove(_save.Length - 1);
+        PlayerPrefs.SetString(nameSaveDailyMission + "LIST_ACTION_MISSION", _save);
     }
 
     /// <summary>
