@@ -19,7 +19,7 @@ public class FairyController : MonoBehaviour
             return;
 
         mIsTouched = true;
-        GameObject clonedTreasure = Instantiate(mTreasurePrefab, gameObject.transform.position, Quaternion.identity);
+        Instantiate(mTreasurePrefab, gameObject.transform.position, Quaternion.identity);
 
         if (mTreasureOnFairy)
         {
@@ -29,8 +29,7 @@ public class FairyController : MonoBehaviour
         {
             // A fairy with no separate treasure object hides its treasure by making this Spine
             // slot fully transparent.
-            var mSlot1 = GetComponent<SkeletonAnimation>().skeleton.FindSlot("treasure_close");
-            mSlot1.a = 0;
+            GetComponent<SkeletonAnimation>().skeleton.FindSlot("treasure_close").a = 0;
         }
         
         // The exit path runs straight to x = 10 at the current height and depth, over 3.5 s.

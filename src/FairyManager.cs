@@ -64,10 +64,10 @@ public class FairyManager : SingletonMono<FairyManager>
             mFairyPrefab = Resources.Load<GameObject>("Prefabs/Fairy/fairy");
         }
         
-        ConfigMapRecord mCrConfigMapRecord = Singleton<ConfigManager>.instance.configMap.GetConfigMap(SingletonMono<Gameplay>.instance.Map);
-        BASE_F = mCrConfigMapRecord.BASE_F;
-        RIV_LV_F = mCrConfigMapRecord.RID_LV_F;
-        FACTOR_F_G = mCrConfigMapRecord.FACTOR_F_G;
+        ConfigMapRecord mapRecord = Singleton<ConfigManager>.instance.configMap.GetConfigMap(SingletonMono<Gameplay>.instance.Map);
+        BASE_F = mapRecord.BASE_F;
+        RIV_LV_F = mapRecord.RID_LV_F;
+        FACTOR_F_G = mapRecord.FACTOR_F_G;
 
 		// Mirror on x only. For example (-1.421485, 12.227, -8) becomes (1.421485, 12.227, -8).
 		// Mirrored fairies are also turned 180° about y.

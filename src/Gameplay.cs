@@ -58,7 +58,7 @@ public class Gameplay : SingletonMono<Gameplay>
     void Start()
     {
 		// resolution-based
-		float screenAspect = (float)Screen.width / (float)Screen.height;
+		float screenAspect = (float)Screen.width / Screen.height;
 		// Keeps the view width fixed across aspect ratios. At 1080×1920, aspect 0.5625, the size
 		// is multiplied by 0.75 / 0.5625 ≈ 1.333.
 		Camera.main.orthographicSize = 0.75f * Camera.main.orthographicSize / screenAspect;
@@ -139,12 +139,10 @@ public class Gameplay : SingletonMono<Gameplay>
 
     void Update()
     {
-        Touch[] touches = Input.touches;
-        foreach (var touch in touches)
+        foreach (var touch in Input.touches)
         {
-            var id = touch.fingerId;
             // Touches over UI are skipped, and only new touches count.
-            if (EventSystem.current.IsPointerOverGameObject(id))
+            if (EventSystem.current.IsPointerOverGameObject(touch.fingerId))
             {
                 continue;
             }
@@ -155,8 +153,7 @@ public class Gameplay : SingletonMono<Gameplay>
             }
 
             Vector3 worldPos = Camera.main.ScreenToWorldPoint(touch.position);
-            Vector2 touchPos = new Vector2(worldPos.x, worldPos.y);
-            ProcessTouch(touchPos);
+            ProcessTouch(new Vector2(worldPos.x, worldPos.y));
 
             // One touch is processed per frame even with several fingers down.
             break;
@@ -212,7 +209,7 @@ public class Gameplay : SingletonMono<Gameplay>
             return;
         }
 
-		Transform tmp = PoolManager.Pools ["GAMEPLAY"].Spawn (mUserTapExf.transform, new Vector3 (p.x, p.y, -9f), Quaternion.identity);
+		PoolManager.Pools ["GAMEPLAY"].Spawn (mUserTapExf.transform, new Vector3 (p.x, p.y, -9f), Quaternion.identity);
 
 		SingletonMono<MainCharacter> .instance.Attack ();
     }
@@ -307,9 +304,7 @@ public class Gameplay : SingletonMono<Gameplay>
 			return 0;
 		}
 
-        long ticks_since_saved = DateTime.Now.Subtract(savedTime).Ticks;
-        TimeSpan s_Saved = new TimeSpan(ticks_since_saved);
-        return s_Saved.TotalSeconds; 
+        return DateTime.Now.Subtract(savedTime).TotalSeconds;
     }
 
 	public int mOffTime;
@@ -326,10 +321,8 @@ public class Gameplay : SingletonMono<Gameplay>
         
         // get time (minutes) have left game
         DateTime outTime = Singleton<SaveGameManager>.instance.GetInterruptTime();
-		long ticks_since_saved = DateTime.Now.Subtract(outTime).Ticks;
-		TimeSpan s_Saved = new TimeSpan(ticks_since_saved);
         // Whole minutes, truncated: 150 s gives 2. The value is capped at 1440, a day.
-        int time = (int)s_Saved.TotalSeconds/60;
+        int time = (int)DateTime.Now.Subtract(outTime).TotalSeconds/60;
         if(time > 24*60)
         {
             time = 24*60;

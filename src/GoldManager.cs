@@ -135,92 +135,89 @@ public class GoldManager : SingletonMono<GoldManager>
 		Singleton<NoelManager>.instance.RefreshRewardBtn();
 	}
 
-	public void AddHalloweenCandyReward(int num)
+	public void AddHalloweenCandyReward(int candyValue)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(mHalloweenCandyPrefab);
-		gameObject.transform.position = new Vector3(0f, 5f, -7f);
-		float num2 = 1f;
+		GameObject candy = UnityEngine.Object.Instantiate(mHalloweenCandyPrefab);
+		candy.transform.position = new Vector3(0f, 5f, -7f);
+		float direction = 1f;
 		// The random sign sends the pickup left or right; the horizontal force is always 70 to 200
 		// in size, never near zero.
 		if (UnityEngine.Random.Range(0f, 1f) <= 0.5f)
 		{
-			num2 = -1f;
+			direction = -1f;
 		}
-		gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(70f, 200f) * num2, UnityEngine.Random.Range(750f, 850f)));
-		HalloweenCandy component = gameObject.GetComponent<HalloweenCandy>();
-		component.mCandyValue = num;
+		candy.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(70f, 200f) * direction, UnityEngine.Random.Range(750f, 850f)));
+		candy.GetComponent<HalloweenCandy>().mCandyValue = candyValue;
 	}
 
-	public void AddNoelCandyReward(int num)
+	public void AddNoelCandyReward(int candyValue)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(mNoelCandyPrefab);
-		gameObject.transform.position = new Vector3(0f, 5f, -7f);
-		float num2 = 1f;
+		GameObject candy = UnityEngine.Object.Instantiate(mNoelCandyPrefab);
+		candy.transform.position = new Vector3(0f, 5f, -7f);
+		float direction = 1f;
 		if (UnityEngine.Random.Range(0f, 1f) <= 0.5f)
 		{
-			num2 = -1f;
+			direction = -1f;
 		}
-		gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(70f, 200f) * num2, UnityEngine.Random.Range(750f, 850f)));
-		NoelCandyController component = gameObject.GetComponent<NoelCandyController>();
-		component.mCandyValue = num;
+		candy.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(70f, 200f) * direction, UnityEngine.Random.Range(750f, 850f)));
+		candy.GetComponent<NoelCandyController>().mCandyValue = candyValue;
 	}
 
 	public void AddEnemyGoldReward(TapOrcNumber gold)
 	{
 		// Coins come from the GOLD pool, so every field a coin uses is set again on each spawn.
-		Transform transform = PoolManager.Pools["GOLD"].Spawn(mCoinPrefab.transform);
-		transform.transform.position = new Vector3(0f, 5f, -7f);
-		float num = 1f;
+		Transform coin = PoolManager.Pools["GOLD"].Spawn(mCoinPrefab.transform);
+		coin.position = new Vector3(0f, 5f, -7f);
+		float direction = 1f;
 		if (UnityEngine.Random.Range(0f, 1f) <= 0.5f)
 		{
-			num = -1f;
+			direction = -1f;
 		}
-		transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(70f, 200f) * num, UnityEngine.Random.Range(750f, 850f)));
-		CoinController component = transform.GetComponent<CoinController>();
-		component.BaseGold = gold;
-		component.mAutoTween = false;
+		coin.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(70f, 200f) * direction, UnityEngine.Random.Range(750f, 850f)));
+		CoinController coinController = coin.GetComponent<CoinController>();
+		coinController.BaseGold = gold;
+		coinController.mAutoTween = false;
 		// Stamps the coin with the prestige count current at spawn.
-		component.CheckNumber = SingletonMono<Gameplay>.instance.NumPrestige;
-		component.Init();
+		coinController.CheckNumber = SingletonMono<Gameplay>.instance.NumPrestige;
+		coinController.Init();
 	}
 
-	public void AddRandomEggFromBoss(int num)
+	public void AddRandomEggFromBoss(int candyValue)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(mHalloweenCandyPrefab);
-		gameObject.transform.position = new Vector3(0f, 5f, -7f);
-		float num2 = 1f;
+		GameObject candy = UnityEngine.Object.Instantiate(mHalloweenCandyPrefab);
+		candy.transform.position = new Vector3(0f, 5f, -7f);
+		float direction = 1f;
 		if (UnityEngine.Random.Range(0f, 1f) <= 0.5f)
 		{
-			num2 = -1f;
+			direction = -1f;
 		}
-		gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(70f, 200f) * num2, UnityEngine.Random.Range(750f, 850f)));
-		HalloweenCandy component = gameObject.GetComponent<HalloweenCandy>();
-		component.mCandyValue = num;
+		candy.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(70f, 200f) * direction, UnityEngine.Random.Range(750f, 850f)));
+		candy.GetComponent<HalloweenCandy>().mCandyValue = candyValue;
 	}
 
 	public void AddFreeGold(TapOrcNumber gold, Vector3 startPos)
 	{
 		// Splits the payout over five coins, or one when gold is under 5: 100 gold gives five
 		// coins of 20.
-		int num = 5;
-		if (gold < num)
+		int coinCount = 5;
+		if (gold < coinCount)
 		{
-			num = 1;
+			coinCount = 1;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < coinCount; i++)
 		{
-			Transform transform = PoolManager.Pools["GOLD"].Spawn(mCoinPrefab.transform);
-			transform.transform.position = startPos;
-			transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-200f, 200f), UnityEngine.Random.Range(750f, 850f)));
-			CoinController component = transform.GetComponent<CoinController>();
-			component.BaseGold = gold / num;
+			Transform coin = PoolManager.Pools["GOLD"].Spawn(mCoinPrefab.transform);
+			coin.position = startPos;
+			coin.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-200f, 200f), UnityEngine.Random.Range(750f, 850f)));
+			CoinController coinController = coin.GetComponent<CoinController>();
+			coinController.BaseGold = gold / coinCount;
 			// These coins tween from startPos to the gold counter target; fairy and rain coins
 			// fall without a tween.
-			component.mAutoTween = true;
-			component.mStartPos = startPos;
-			component.mTargetPos = mCoinTarget.transform.position;
-			component.CheckNumber = SingletonMono<Gameplay>.instance.NumPrestige;
-			component.Init();
+			coinController.mAutoTween = true;
+			coinController.mStartPos = startPos;
+			coinController.mTargetPos = mCoinTarget.transform.position;
+			coinController.CheckNumber = SingletonMono<Gameplay>.instance.NumPrestige;
+			coinController.Init();
 		}
 	}
 
@@ -252,50 +249,50 @@ public class GoldManager : SingletonMono<GoldManager>
 	public void AddFairyGold(TapOrcNumber gold, Vector3 pos)
 	{
 		// Seven coins share the payout, or a single coin when it is under 7.
-		int num = 7;
-		if (gold < num)
+		int coinCount = 7;
+		if (gold < coinCount)
 		{
-			num = 1;
+			coinCount = 1;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < coinCount; i++)
 		{
-			Transform transform = PoolManager.Pools["GOLD"].Spawn(mCoinPrefab.transform);
-			transform.transform.position = pos;
-			transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-200f, 200f), UnityEngine.Random.Range(750f, 850f)));
-			CoinController component = transform.GetComponent<CoinController>();
-			component.BaseGold = gold / num;
-			component.mAutoTween = false;
-			component.CheckNumber = SingletonMono<Gameplay>.instance.NumPrestige;
-			component.Init();
+			Transform coin = PoolManager.Pools["GOLD"].Spawn(mCoinPrefab.transform);
+			coin.position = pos;
+			coin.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-200f, 200f), UnityEngine.Random.Range(750f, 850f)));
+			CoinController coinController = coin.GetComponent<CoinController>();
+			coinController.BaseGold = gold / coinCount;
+			coinController.mAutoTween = false;
+			coinController.CheckNumber = SingletonMono<Gameplay>.instance.NumPrestige;
+			coinController.Init();
 		}
 	}
 
 	public void AddFairyDiamond(Vector3 pos)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(mDiamondPrefab);
-		gameObject.transform.position = pos;
+		GameObject diamond = UnityEngine.Object.Instantiate(mDiamondPrefab);
+		diamond.transform.position = pos;
 		// Diamonds are instantiated rather than pooled, and each carries its value toward the
 		// diamond target.
-		gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-200f, 200f), UnityEngine.Random.Range(450f, 550f)));
-		DiamondController component = gameObject.GetComponent<DiamondController>();
-		component.mStartPos = pos;
-		component.mTargetPos = mDiamondTarget.transform.position;
-		component.mDiamondValue = 1;
+		diamond.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-200f, 200f), UnityEngine.Random.Range(450f, 550f)));
+		DiamondController diamondController = diamond.GetComponent<DiamondController>();
+		diamondController.mStartPos = pos;
+		diamondController.mTargetPos = mDiamondTarget.transform.position;
+		diamondController.mDiamondValue = 1;
 	}
 
-	public void AddDungeonDiamond(Vector3 pos, int num)
+	public void AddDungeonDiamond(Vector3 pos, int totalDiamonds)
 	{
 		for (int i = 0; i < 5; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(mDiamondPrefab);
-			gameObject.transform.position = pos;
-			gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-200f, 200f), UnityEngine.Random.Range(450f, 550f)));
-			DiamondController component = gameObject.GetComponent<DiamondController>();
-			component.mStartPos = pos;
-			component.mTargetPos = mDiamondTarget.transform.position;
-			// The five diamonds share num, the first num % 5 of them one more: num 12 gives
-			// 3, 3, 2, 2, 2.
-			component.mDiamondValue = num / 5 + (i < num % 5 ? 1 : 0);
+			GameObject diamond = UnityEngine.Object.Instantiate(mDiamondPrefab);
+			diamond.transform.position = pos;
+			diamond.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-200f, 200f), UnityEngine.Random.Range(450f, 550f)));
+			DiamondController diamondController = diamond.GetComponent<DiamondController>();
+			diamondController.mStartPos = pos;
+			diamondController.mTargetPos = mDiamondTarget.transform.position;
+			// The five diamonds share totalDiamonds, the first totalDiamonds % 5 of them one more:
+			// 12 gives 3, 3, 2, 2, 2.
+			diamondController.mDiamondValue = totalDiamonds / 5 + (i < totalDiamonds % 5 ? 1 : 0);
 		}
 	}
 
@@ -314,8 +311,7 @@ public class GoldManager : SingletonMono<GoldManager>
 		int ridLvF = configMap.RID_LV_F;
 		int factorFG = configMap.FACTOR_F_G;
 		int map = SingletonMono<Gameplay>.instance.Map;
-		TapOrcNumber tapOrcNumber = factorFG * map + TapOrcNumber.TapOrcPow(baseF, map, ridLvF);
-		return tapOrcNumber *= n;
+		return (factorFG * map + TapOrcNumber.TapOrcPow(baseF, map, ridLvF)) * n;
 	}
 
 	public TapOrcNumber GetRainGold(int n)
@@ -326,8 +322,7 @@ public class GoldManager : SingletonMono<GoldManager>
 		int ridLvFreeGold = configMap.RID_LV_FREE_GOLD;
 		// Same formula as AddRainGold; change both together so the amount reported matches the
 		// coins dropped.
-		TapOrcNumber tapOrcNumber = TapOrcNumber.TapOrcPow(baseFreeGold + Singleton<HeroManager>.instance.GetAllHeroLvl(), map, ridLvFreeGold) * n;
-		return tapOrcNumber;
+		return TapOrcNumber.TapOrcPow(baseFreeGold + Singleton<HeroManager>.instance.GetAllHeroLvl(), map, ridLvFreeGold) * n;
 	}
 
 	public void AddRainGold(int n)
@@ -336,23 +331,23 @@ public class GoldManager : SingletonMono<GoldManager>
 		int map = SingletonMono<Gameplay>.instance.Map;
 		int baseFreeGold = configMap.BASE_FREE_GOLD;
 		int ridLvFreeGold = configMap.RID_LV_FREE_GOLD;
-		TapOrcNumber tapOrcNumber = TapOrcNumber.TapOrcPow(baseFreeGold + Singleton<HeroManager>.instance.GetAllHeroLvl(), map, ridLvFreeGold) * n;
+		TapOrcNumber totalGold = TapOrcNumber.TapOrcPow(baseFreeGold + Singleton<HeroManager>.instance.GetAllHeroLvl(), map, ridLvFreeGold) * n;
 		// Thirty coins share the total, or one coin when it is under 30.
-		int num = 30;
-		if (tapOrcNumber < 30)
+		int coinCount = 30;
+		if (totalGold < 30)
 		{
-			num = 1;
+			coinCount = 1;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < coinCount; i++)
 		{
-			Transform transform = PoolManager.Pools["GOLD"].Spawn(mCoinPrefab.transform);
-			transform.transform.position = new Vector3(0f, 5f, -7f);
-			transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-200f, 200f), UnityEngine.Random.Range(750f, 850f)));
-			CoinController component = transform.GetComponent<CoinController>();
-			component.BaseGold = tapOrcNumber / num;
-			component.mAutoTween = false;
-			component.CheckNumber = SingletonMono<Gameplay>.instance.NumPrestige;
-			component.Init();
+			Transform coin = PoolManager.Pools["GOLD"].Spawn(mCoinPrefab.transform);
+			coin.position = new Vector3(0f, 5f, -7f);
+			coin.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-200f, 200f), UnityEngine.Random.Range(750f, 850f)));
+			CoinController coinController = coin.GetComponent<CoinController>();
+			coinController.BaseGold = totalGold / coinCount;
+			coinController.mAutoTween = false;
+			coinController.CheckNumber = SingletonMono<Gameplay>.instance.NumPrestige;
+			coinController.Init();
 		}
 	}
 
@@ -406,11 +401,11 @@ public class GoldManager : SingletonMono<GoldManager>
 	{
 		// Unlike fairy diamonds, no force is applied, so this diamond starts at pos without a
 		// launch.
-		GameObject gameObject = UnityEngine.Object.Instantiate(mDiamondPrefab);
-		gameObject.transform.position = pos;
-		DiamondController component = gameObject.GetComponent<DiamondController>();
-		component.mStartPos = pos;
-		component.mTargetPos = mDiamondTarget.transform.position;
-		component.mDiamondValue = 1;
+		GameObject diamond = UnityEngine.Object.Instantiate(mDiamondPrefab);
+		diamond.transform.position = pos;
+		DiamondController diamondController = diamond.GetComponent<DiamondController>();
+		diamondController.mStartPos = pos;
+		diamondController.mTargetPos = mDiamondTarget.transform.position;
+		diamondController.mDiamondValue = 1;
 	}
 }
