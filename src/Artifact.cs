@@ -64,9 +64,9 @@ public class Artifact
             SingletonMono<PopupManager>.instance.mpPopUpNotEnoughDiamonds.gameObject.SetActive(true);
             return;
         }
-        // Computed before mIsActive is cleared, so GetRelic2Ralvage still counts this artifact and
+        // Computed before mIsActive is cleared, so GetRelic2Salvage still counts this artifact and
         // refunds its own slot price.
-        long ralvageRelic = Singleton<ArtifactManager>.instance.GetRelic2Ralvage() + mNumRelicUpdate;
+        long salvageRelic = Singleton<ArtifactManager>.instance.GetRelic2Salvage() + mNumRelicUpdate;
         mNumRelicUpdate = 0;
         SingletonMono<CanvasManager>.instance.mUIAntifactTab.RemoveArtifact(mUIArtifactElement);
         // Subtracts exactly the value Buy and the upgrades added, base + (level-1)*factor, for
@@ -76,7 +76,7 @@ public class Artifact
         mIsActive = false;
         SingletonMono<CanvasManager>.instance.mUIAntifactTab.RefreshUI();
         SingletonMono<GoldManager>.instance.PayDiamond(salvageDiamond);
-        SingletonMono<GoldManager>.instance.AddRelic(ralvageRelic);
+        SingletonMono<GoldManager>.instance.AddRelic(salvageRelic);
 
         SingletonMono<PopupManager>.instance.mPopUpItemsQuestionsArtifact.gameObject.SetActive(false);
     }
@@ -105,10 +105,10 @@ public class Artifact
         // at a time.
         UpgradeArtifactSkill(mSkill1ID, mSkill1BaseValue + (mArtifactLevel - 1) * mSkill1Factor);
         UpgradeArtifactSkill(mSkill2ID, mSkill2BaseValue + (mArtifactLevel - 1) * mSkill2Factor);
-        ConfigArtifactSkillRecord skill1Cfg = Singleton<ConfigManager>.instance.configArtifactSkill.GetConfigArtifactSkill(mSkill1ID);
-        mSkill1Description = skill1Cfg.DESCRIPTION;
-        skill1Cfg = Singleton<ConfigManager>.instance.configArtifactSkill.GetConfigArtifactSkill(mSkill2ID);
-        mSkill2Description = skill1Cfg.DESCRIPTION;
+        ConfigArtifactSkillRecord skillCfg = Singleton<ConfigManager>.instance.configArtifactSkill.GetConfigArtifactSkill(mSkill1ID);
+        mSkill1Description = skillCfg.DESCRIPTION;
+        skillCfg = Singleton<ConfigManager>.instance.configArtifactSkill.GetConfigArtifactSkill(mSkill2ID);
+        mSkill2Description = skillCfg.DESCRIPTION;
 
         // Listeners are cleared first because pooled UI rows may keep handlers from an earlier
         // artifact.
@@ -226,9 +226,9 @@ public class Artifact
         // Must use the same formula as Salvage, so the shown fee matches what is charged.
         long salvageDiamond = 30 + (long)(System.Math.Pow(10, Singleton<ArtifactManager>.instance.NumArtifactBuyed() / 5));
         salvageDiamond += (long)(System.Math.Pow(10, Singleton<ArtifactManager>.instance.NumArtifactBuyed() / 5));
-        long ralvageRelic = Singleton<ArtifactManager>.instance.GetRelic2Ralvage() + mNumRelicUpdate;
+        long salvageRelic = Singleton<ArtifactManager>.instance.GetRelic2Salvage() + mNumRelicUpdate;
         SingletonMono<PopupManager>.instance.mPopUpItemsQuestionsArtifact.mSalvageDiamondValueTxt.text = salvageDiamond.ToString();
-        SingletonMono<PopupManager>.instance.mPopUpItemsQuestionsArtifact.mSalvageRelicValueTxt.text = ralvageRelic.ToString();
+        SingletonMono<PopupManager>.instance.mPopUpItemsQuestionsArtifact.mSalvageRelicValueTxt.text = salvageRelic.ToString();
         if (mArtifactLevel >= mMaxLevel)
         {
             SingletonMono<PopupManager>.instance.mPopUpItemsQuestionsArtifact.mNextLevelTxt.gameObject.SetActive(false);

@@ -101,7 +101,7 @@ public class ArtifactManager : Singleton<ArtifactManager> {
     /// Refund equals the price paid for the most recently bought slot; it is 0 when nothing is
     /// owned.
     /// </summary>
-    public int GetRelic2Ralvage()
+    public int GetRelic2Salvage()
     {
         if (NumArtifactBuyed() == 0) return 0;
         return mArtifactSlotPrice[NumArtifactBuyed()-1];

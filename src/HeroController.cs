@@ -132,8 +132,8 @@ public class HeroController : MonoBehaviour {
 			// The saved hero string is split on '-': index 0 is the level, the next entries are
 			// one flag per skill, and the last entry is the remaining death timer.
 			mDieTimer = float.Parse(savedHero[savedHero.Length - 1], CultureInfo.InvariantCulture);
-			int levelUp = int.Parse (savedHero [0]);
-			if (levelUp > 0) {
+			int savedLevel = int.Parse (savedHero [0]);
+			if (savedLevel > 0) {
 				// The stored base damage is reused only when the first three characters of the
 				// saved and current game versions match. Otherwise it stays 0 and is rebuilt by
 				// replaying each level below.
@@ -146,7 +146,7 @@ public class HeroController : MonoBehaviour {
 					// The base damage is rebuilt by adding each level's increment, recomputed for
 					// that level, without LevelUp(): a load counts no daily mission, buys nothing
 					// and shows no appear effect.
-					for (mHeroLevel = 0; mHeroLevel < levelUp; mHeroLevel++) {
+					for (mHeroLevel = 0; mHeroLevel < savedLevel; mHeroLevel++) {
 						UpdateIncrDamageAndGold ();
 						mBaseDamage += mBaseIncrDamage;
 					}
@@ -154,7 +154,7 @@ public class HeroController : MonoBehaviour {
 				// The level is set directly, skipping LevelUp(), so the avatar colour and the
 				// attack loop are set up here instead.
 				mUITabElement.mAvatar.color = Color.white;
-				mHeroLevel = levelUp;
+				mHeroLevel = savedLevel;
 				UpdateIncrDamageAndGold ();
 				StartAttack ();
 			}
@@ -229,16 +229,16 @@ public class HeroController : MonoBehaviour {
 		CalculateRealDamage ();
 		// The cost for L to L+1. The 10 and 100 costs below are running sums of the costs at
 		// levels L..L+9 and L..L+99.
-		mGold2Up1Level = FACTOR_G_2 * (TapOrcNumber)mHeroLevel + FACTOR_G_1 + (TapOrcNumber)mHeroLevel + TapOrcNumber.TapOrcPow(BASE_G,mHeroLevel, RID_LV_G)*FACTOR_D_2;
+		mGold2Up1Level = FACTOR_G_2 * mHeroLevel + FACTOR_G_1 + mHeroLevel + TapOrcNumber.TapOrcPow(BASE_G,mHeroLevel, RID_LV_G)*FACTOR_D_2;
 		sum = 0;
 		for(int i = 0; i < 10; i++)
 		{
-			sum += FACTOR_G_2 * (TapOrcNumber)(mHeroLevel + i) + FACTOR_G_1 + (TapOrcNumber)(mHeroLevel + i) + TapOrcNumber.TapOrcPow(BASE_G, mHeroLevel + i, RID_LV_G) * FACTOR_D_2;
+			sum += FACTOR_G_2 * (mHeroLevel + i) + FACTOR_G_1 + (mHeroLevel + i) + TapOrcNumber.TapOrcPow(BASE_G, mHeroLevel + i, RID_LV_G) * FACTOR_D_2;
 		}
 		mGold2Up10Level = sum;
 		for(int i = 10; i < 100; i++)
 		{
-			sum += FACTOR_G_2 * (TapOrcNumber)(mHeroLevel + i) + FACTOR_G_1 + (TapOrcNumber)(mHeroLevel + i) + TapOrcNumber.TapOrcPow(BASE_G, mHeroLevel + i, RID_LV_G) * FACTOR_D_2;
+			sum += FACTOR_G_2 * (mHeroLevel + i) + FACTOR_G_1 + (mHeroLevel + i) + TapOrcNumber.TapOrcPow(BASE_G, mHeroLevel + i, RID_LV_G) * FACTOR_D_2;
 		}
 		mGold2Up100Level = sum;
 	}
@@ -709,8 +709,7 @@ public class HeroController : MonoBehaviour {
 	public void Prestige()
 	{
 		for (int i = 0; i < mHeroSkills.Count; i++) {
-			HeroSkill skill = mHeroSkills [i];
-			skill.Reset ();
+			mHeroSkills [i].Reset ();
 			mUITabElement.mSkillImage [i].color = Color.gray;
 			mUITabElement.mSkillImage [i].gameObject.SetActive (false);
 			mUITabElement.mUnlockLevelValueTxt [i].gameObject.SetActive (false);

@@ -51,11 +51,11 @@ public class HeroManager : GFramework.Singleton<HeroManager> {
 		mHeroesDieIDList = GFramework.Singleton<SaveGameManager>.instance.mSGHeroDieList;
 		mHeroInfoList = GFramework.Singleton<SaveGameManager>.instance.mSGHeroesInfoStr.Split(new char[]{';'});
 
-		List<ConfigHeroesRecord> l = GFramework.Singleton<ConfigManager>.instance.configHeroes.GetConfigHeroes();
+		List<ConfigHeroesRecord> configHeroes = GFramework.Singleton<ConfigManager>.instance.configHeroes.GetConfigHeroes();
 
 		foreach (HeroController hero in mHeroesList) {
 			// Config entries are looked up by hero ID, so the config list must be ordered by ID.
-			hero.InitWithConfig(l[hero.mHeroID]);
+			hero.InitWithConfig(configHeroes[hero.mHeroID]);
 		}
 
 		if (mHeroSummonByPet != null) {
@@ -82,7 +82,7 @@ public class HeroManager : GFramework.Singleton<HeroManager> {
 
 	// Bonus DPS
 	public TapOrcUtility.TapOrcNumber GetHeroesDPS(){
-		TapOrcUtility.TapOrcNumber dps = (TapOrcUtility.TapOrcNumber)0;
+		TapOrcUtility.TapOrcNumber dps = 0;
 
 		// Only bought, living heroes add damage. Dead heroes are taken out of this list when
 		// killed.
@@ -294,32 +294,31 @@ public class HeroManager : GFramework.Singleton<HeroManager> {
 	#region Weapon
 	// Upgrade for random weapon
 	public void GetWeaponByDungeon(){
-		// min ends up holding the highest weapon level.
-		int min = 0;
+		int maxLevel = 0;
 
 		// find max weapon level
 		foreach(HeroController hero in mHeroesList){
-			if (min < hero.Weapon.WeaponLevel)
-				min = hero.Weapon.WeaponLevel;
+			if (maxLevel < hero.Weapon.WeaponLevel)
+				maxLevel = hero.Weapon.WeaponLevel;
 		}
 
-		List<HeroController> lessMinHeroLvlList = new List<HeroController>();
+		List<HeroController> belowMaxHeroList = new List<HeroController>();
 		foreach(HeroController hero in mHeroesList){
 			// If every weapon is at 0, all heroes qualify. Otherwise only those below the highest
 			// do. Levels 2,2,1 pick the level-1 hero, while 2,2,2 leaves the list empty and any
 			// hero may be picked.
-			if(min == 0 || hero.Weapon.WeaponLevel < min)
-				lessMinHeroLvlList.Add(hero);
+			if(maxLevel == 0 || hero.Weapon.WeaponLevel < maxLevel)
+				belowMaxHeroList.Add(hero);
 		}
 
-		HeroController mBonusWeaponHero = null;
-		if(lessMinHeroLvlList.Count == 0) 
-			mBonusWeaponHero = HeroesList[Random.Range(0, mHeroesList.Count)];
+		HeroController bonusWeaponHero = null;
+		if(belowMaxHeroList.Count == 0) 
+			bonusWeaponHero = HeroesList[Random.Range(0, mHeroesList.Count)];
 		else
-			mBonusWeaponHero = lessMinHeroLvlList[Random.Range(0, lessMinHeroLvlList.Count)];
+			bonusWeaponHero = belowMaxHeroList[Random.Range(0, belowMaxHeroList.Count)];
 
-		mBonusWeaponHero.UpgradeWeapon();
-		GFramework.SingletonMono<Gameplay>.instance.AddGetWeaponEfx(mBonusWeaponHero.Weapon.WeaponSprite);
+		bonusWeaponHero.UpgradeWeapon();
+		GFramework.SingletonMono<Gameplay>.instance.AddGetWeaponEfx(bonusWeaponHero.Weapon.WeaponSprite);
 	}
 
 	public static int MAX_WEAPON_LEVEL = 10;

@@ -43,7 +43,7 @@ public class HeroSkill {
 		case "CRI_CHANGE":
 			// Crit chance is stored as a fraction, so a value of 5 adds 0.05. The other types add
 			// the raw value.
-			hero.mIncrMCCritChange += (float)mValue / 100f;
+			hero.mIncrMCCritChange += mValue / 100f;
 			break;
 		case "CRI_DMG":
 			hero.mIncrMCCritDmg += mValue;

@@ -229,7 +229,7 @@ public class MCSkill
 
 		// The price depends on mMCSkillLevel + 1. Call this after every level change, or the shown
 		// price and the check against it go stale.
-		mGold2Upgrade = TapOrcNumber.TapOrcPow(BASE_S_G, (mMCSkillLevel + 1) * 2, RID_LV_S_G) + FACTOR_S_G * (TapOrcNumber)(mMCSkillLevel + 1);
+		mGold2Upgrade = TapOrcNumber.TapOrcPow(BASE_S_G, (mMCSkillLevel + 1) * 2, RID_LV_S_G) + FACTOR_S_G * (mMCSkillLevel + 1);
 	}
 
 	public void RefeshUI()
@@ -359,8 +359,7 @@ public class MCSkill
 		// popup, and then returns.
 		if (mMCSkillID == MCSkillManager.NUM_MC_SKILL - 1)
 		{
-			// 600 is the same as the last entry of sLearnSkillLvl.
-			if (SingletonMono<MainCharacter>.instance.MCLevel < 600)
+			if (SingletonMono<MainCharacter>.instance.MCLevel < MCSkillManager.sLearnSkillLvl[mMCSkillID])
 			{
 				return;
 			}
@@ -823,18 +822,18 @@ public class MCSkillManager : Singleton<MCSkillManager>
 	/// </summary>
 	public void ActiveFairySkill()
 	{
-		List<int> skillID = new List<int>();
-		foreach (MCSkill skillNot in mMCSkillList)
+		List<int> skillIDs = new List<int>();
+		foreach (MCSkill skill in mMCSkillList)
 		{
-			if (skillNot.SkillID >= 1 && skillNot.SkillID <= 5
-				&& !skillNot.IsActive()) //ko get dc skill dang xai
+			if (skill.SkillID >= 1 && skill.SkillID <= 5
+				&& !skill.IsActive()) //ko get dc skill dang xai
 			{
-				skillID.Add(skillNot.SkillID);
+				skillIDs.Add(skill.SkillID);
 			}
 		}
 		//random for skill to active
-		int id = UnityEngine.Random.Range(0, skillID.Count);
-		mMCSkillList[skillID[id]].FairyActive();
+		int id = UnityEngine.Random.Range(0, skillIDs.Count);
+		mMCSkillList[skillIDs[id]].FairyActive();
 	}
 
 	/// <summary>

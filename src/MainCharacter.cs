@@ -454,7 +454,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 		if(mLevelUpEfx != null) {
 			mLevelUpEfx.mTimer = 3;
 		} else {
-			GameObject levelUpEfx = Object.Instantiate(mMCLevelUpEfx, gameObject.transform.position + new Vector3(0f, 0f, -0.5f), Quaternion.identity) as GameObject;
+			GameObject levelUpEfx = Object.Instantiate(mMCLevelUpEfx, gameObject.transform.position + new Vector3(0f, 0f, -0.5f), Quaternion.identity);
 			mLevelUpEfx = levelUpEfx.GetComponent<EfxLevelUp>();
 			mLevelUpEfx.mTimer = 3;
 		}
@@ -573,7 +573,7 @@ public class MainCharacter : SingletonMono<MainCharacter> {
 		
 		SingletonMono<EnemyManager>.instance.CurEnemy.Attacked(dmg, true);
 
-		GameObject mcSkillEfx = Object.Instantiate(mMCSkill1Efx) as GameObject;
+		GameObject mcSkillEfx = Object.Instantiate(mMCSkill1Efx);
 		mcSkillEfx.transform.position = gameObject.transform.position + new Vector3(0f, 2f, -0.5f);
 		Object.Destroy(mcSkillEfx, 1);
 	}

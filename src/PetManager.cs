@@ -123,8 +123,7 @@ public class PetManager : SingletonMono<PetManager>
 
         foreach (var pet in mOwnPets)
         {
-            UIPetElement uiPetEle = CanvasManager.instance.mUIPetTab.AddPetElement();
-            pet.UIOnPetTab = uiPetEle;
+            pet.UIOnPetTab = CanvasManager.instance.mUIPetTab.AddPetElement();
 
             pet.InitUI();
         }
@@ -205,8 +204,7 @@ public class PetManager : SingletonMono<PetManager>
         var op = mOwnPets[mCurrentPetID];
 
         var configPet = ConfigManager.instance.configPet.GetConfigPets()[op.PrefabID];
-        var goPet = Resources.Load<GameObject>(configPet.PREFAB);
-        mCurrentPet = Instantiate(goPet);
+        mCurrentPet = Instantiate(Resources.Load<GameObject>(configPet.PREFAB));
 
         var skills = op.PetSkills;
 
@@ -364,8 +362,7 @@ public class PetManager : SingletonMono<PetManager>
     /// </summary>
     private void AfterEffectSummonPet()
     {
-        var uiPetEle = CanvasManager.instance.mUIPetTab.AddPetElement();
-        mNewPet.UIOnPetTab = uiPetEle;
+        mNewPet.UIOnPetTab = CanvasManager.instance.mUIPetTab.AddPetElement();
 
         mNewPet.InitUI();
 
@@ -530,7 +527,7 @@ public class PetManager : SingletonMono<PetManager>
     {
         mNewPet = new PetInfo(4, mOwnPets.Count);
 
-        List<int> listSkillID = new List<int>() { 2, 5 };
+        List<int> listSkillID = new List<int>() { PET_SKILL_FREEZE_BOSS, PET_SKILL_MYSTERIOUS_HERO };
 
         foreach (int skillID in listSkillID)
         {
@@ -538,8 +535,7 @@ public class PetManager : SingletonMono<PetManager>
             mNewPet.AddSkill(skillID, configPetSkill.MIN_VALUE);
         }
 
-        var uiPetEle = CanvasManager.instance.mUIPetTab.AddPetElement();
-        mNewPet.UIOnPetTab = uiPetEle;
+        mNewPet.UIOnPetTab = CanvasManager.instance.mUIPetTab.AddPetElement();
 
         mNewPet.InitUI();
 
