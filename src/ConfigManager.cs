@@ -28,8 +28,7 @@ public class ConfigManager : Singleton<ConfigManager>
     /// <summary>
     /// Each table is loaded from a Resources path under Config/. Some paths differ from the class
     /// names, for example ConfigHeroSkill loads ConfigHeroesSkill and ConfigArtifactSkill loads
-    /// ConfigSkillArtifact. ConfigTrophy, ConfigWish, ConfigPet and ConfigSkillPet are not defined
-    /// in these files.
+    /// ConfigSkillArtifact.
     /// </summary>
     public void Init()
 	{

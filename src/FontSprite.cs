@@ -45,8 +45,7 @@ public class FontSprite
             if (!m_Sprites.ContainsKey(c))
                 continue;
 
-            GameObject gameObject = new GameObject();
-            SpriteRenderer spriteRenderer = gameObject.AddComponent<SpriteRenderer>();
+            SpriteRenderer spriteRenderer = new GameObject().AddComponent<SpriteRenderer>();
             spriteRenderer.sprite = m_Sprites[c];
 
             spriteRenderer.transform.SetParent(parentGameObject.transform, false);

@@ -77,17 +77,17 @@ public class HalloweenManager : Singleton<HalloweenManager>
 	{
 		PopUpHalloween mPopUpHalloween = SingletonMono<PopupManager>.instance.mPopUpHalloween;
 		mPopUpHalloween.Init();
-		string text = string.Empty;
+		string candyThresholds = string.Empty;
 		for (int i = 0; i < MAX_REWARD; i++)
 		{
 			mPopUpHalloween.mUIElements[i].mNumCandyTxt.text = mRewards[i].mNumCandy2GetReward + " Candy";
 			mPopUpHalloween.mUIElements[i].mRewardImage.sprite = Resources.Load<Sprite>("UIImage/" + mRewards[i].mImagePath);
 			mPopUpHalloween.mUIElements[i].mNumRewardTxt.text = "x" + mRewards[i].mNumReward;
-			text = text + mRewards[i].mNumCandy2GetReward + "/";
+			candyThresholds = candyThresholds + mRewards[i].mNumCandy2GetReward + "/";
 		}
 		// Drops the trailing slash: tiers 10, 20, 30, 40, 50 give "10/20/30/40/50".
-		text = text.Substring(0, text.Length - 1);
-		mPopUpHalloween.mHalloweenDescriptionTxt.text = mPopUpHalloween.mHalloweenDescriptionTxt.text.Replace("%s", text);
+		candyThresholds = candyThresholds.Substring(0, candyThresholds.Length - 1);
+		mPopUpHalloween.mHalloweenDescriptionTxt.text = mPopUpHalloween.mHalloweenDescriptionTxt.text.Replace("%s", candyThresholds);
 	}
 
 	public void RefreshUI()

@@ -20,9 +20,7 @@ public class SpriteLoader : GFramework.Singleton<SpriteLoader> {
 	/// <param name="path">文件目录</param>
 	public void PreloadSprite(string path)
 	{
-		Sprite[] sprites;
-		sprites = Resources.LoadAll<Sprite>(path);
-		foreach (var sprite in sprites)
+		foreach (var sprite in Resources.LoadAll<Sprite>(path))
 		{
 			// A sprite already held under the same path and name is replaced.
 			mSpriteDict[path + '\\' + sprite.name] = sprite;

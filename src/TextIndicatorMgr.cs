@@ -35,8 +35,7 @@ public class TextIndicatorMgr : SingletonMono<TextIndicatorMgr>
         GameObject textObj = Singleton<FontSpriteManager>.instance.GetImage(font_name, text);
         textObj.transform.position = textObj.transform.position + startPos;
         textObj.transform.localScale = new Vector3(scaleFactor, scaleFactor, 1.0f);
-        TextIndicator ti = new TextIndicator(textObj, lifeTime, blurTime, offsetMove);
-        mTextList.Add(ti);
+        mTextList.Add(new TextIndicator(textObj, lifeTime, blurTime, offsetMove));
     }
 }
 
@@ -50,9 +49,9 @@ public class TextIndicator
     float mTimer;
     bool mIsStartBlur;
 
-    public TextIndicator(GameObject obj, float lifeTime, float blurTime, Vector3 offsetMove)
+    public TextIndicator(GameObject textObj, float lifeTime, float blurTime, Vector3 offsetMove)
     {
-        mTextObj = obj;
+        mTextObj = textObj;
         mLifeTime = lifeTime;
         mBlurTime = blurTime;
         mOffsetMove = offsetMove;
@@ -72,14 +71,13 @@ public class TextIndicator
 
         if (mIsStartBlur)
         {
-            SpriteRenderer[] list = mTextObj.GetComponentsInChildren<SpriteRenderer>();
-            foreach (SpriteRenderer obj in list)
+            foreach (SpriteRenderer spriteRenderer in mTextObj.GetComponentsInChildren<SpriteRenderer>())
             {
-                Color nc = obj.color;
+                Color nc = spriteRenderer.color;
                 // Alpha falls from 1 to 0 over the fade, for example life 2 and blur 0.5 gives 0.5
                 // at 1.75 seconds. Blur time must not be zero.
                 nc.a = (mLifeTime - mTimer) / mBlurTime;
-                obj.color = nc;
+                spriteRenderer.color = nc;
             }
             
         }

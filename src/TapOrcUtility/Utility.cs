@@ -48,14 +48,13 @@ namespace TapOrcUtility
 			{
 				str += minute.ToString() + ":";
 			}
-			int sec = (int)second;
-			if (sec < 10)
+			if (second < 10)
 			{
-				str += "0" + sec.ToString();
+				str += "0" + second.ToString();
 			}
 			else
 			{
-				str += sec.ToString();
+				str += second.ToString();
 			}
 			return str;
 		}
@@ -164,7 +163,7 @@ namespace TapOrcUtility
 		/// <returns></returns>
 		public float ToFloat()
 		{
-			return (float)(mNumber * System.Math.Pow(10.0f, (double)mE));
+			return (float)(mNumber * System.Math.Pow(10.0f, mE));
 		}
 
 		/// <summary>
@@ -195,7 +194,7 @@ namespace TapOrcUtility
 				// with mE 3.
 				mE += e;
 
-				mNumber = mNumber / System.Math.Pow(10.0f, (double)e);
+				mNumber = mNumber / System.Math.Pow(10.0f, e);
 			}
 			// Anything that normalizes below 1 (mE < 0) is forced to 0, so 0.5 and 1/3 both become
 			// 0.
@@ -226,13 +225,13 @@ namespace TapOrcUtility
 			string s = string.Empty;
 
 			int e = mE;
-			decimal num = (decimal)System.Math.Abs(mNumber);
+			decimal mantissa = (decimal)System.Math.Abs(mNumber);
 			while(e >= 0)
 			{
-				int n = (int)(System.Math.Floor(num));
-				num -= n;
-				num *= 10;
-				s += n.ToString();
+				int digit = (int)(System.Math.Floor(mantissa));
+				mantissa -= digit;
+				mantissa *= 10;
+				s += digit.ToString();
 				e--;
 			}
 			return s;
@@ -402,7 +401,7 @@ namespace TapOrcUtility
 		/// <returns></returns>
 		public static implicit operator TapOrcNumber(int n)
 		{
-			return new TapOrcNumber((long)n);
+			return new TapOrcNumber(n);
 		}
 
 
@@ -467,8 +466,8 @@ namespace TapOrcUtility
 		{
 			int d = b / c;
 			int e = b % c;
-			TapOrcNumber an = TapOrcPow(new TapOrcNumber((long)a), d);
-			TapOrcNumber re = new TapOrcNumber(System.Math.Pow(a, (double)e / (double)c));
+			TapOrcNumber an = TapOrcPow(new TapOrcNumber(a), d);
+			TapOrcNumber re = new TapOrcNumber(System.Math.Pow(a, (double)e / c));
 			return an * re;
 		}
 
