@@ -28,8 +28,7 @@ public class PopUpDailyMissionManager : PopupBase
             UIPopUpDailyMissionElement mUIPopUpDailyMissionEle = ArrUIPopUpDailyMissionElement[i];
             mUIPopUpDailyMissionEle.mTxtPerMission.text = Singleton<SaveGameManager>.instance.getCurActionMission(i) + "/" + mConfigDailyMission.TargetAction;
 
-            string textValueDescription = string.Format(mConfigDailyMission.Name, mConfigDailyMission.TargetAction);
-            mUIPopUpDailyMissionEle.mTxtValueName.text = textValueDescription;
+            mUIPopUpDailyMissionEle.mTxtValueName.text = string.Format(mConfigDailyMission.Name, mConfigDailyMission.TargetAction);
 
             if (mConfigDailyMission.Kind == (int)EnumConfigDailyMissionKind.GOLD)
             {
@@ -176,11 +175,11 @@ public class PopUpDailyMissionManager : PopupBase
         SingletonMono<CanvasManager>.instance.IconNewDailyMission.SetActive(claimable);
     }
 
-    public void AddDiamondEfx(Vector3 pos, int d, int numDiamond)
+    public void AddDiamondEfx(Vector3 pos, int totalDiamonds, int numDiamond)
     {
         for (int i = 0; i < numDiamond; i++)
         {
-            GameObject diamond = (GameObject)Instantiate(mDiamondPrefab);
+            GameObject diamond = Instantiate(mDiamondPrefab);
 
             mDiamondList.Add(diamond);
 
@@ -188,11 +187,11 @@ public class PopUpDailyMissionManager : PopupBase
             mDiamondController.mAutoTween = true;
             mDiamondController.mStartPos = pos;
             mDiamondController.mTargetPos = mDiamondIconImage.gameObject.transform.position;
-            mDiamondController.mDiamondValue = d / numDiamond + (i < d % numDiamond ? 1 : 0);
+            mDiamondController.mDiamondValue = totalDiamonds / numDiamond + (i < totalDiamonds % numDiamond ? 1 : 0);
         }
     }
 
-    public void AddCoinEfx(Vector3 pos, TapOrcNumber d, int numCoin)
+    public void AddCoinEfx(Vector3 pos, TapOrcNumber totalGold, int numCoin)
     {
         for (int i = 0; i < numCoin; i++)
         {
@@ -203,7 +202,7 @@ public class PopUpDailyMissionManager : PopupBase
             mCoinController.mAutoTween = true;
             mCoinController.mStartPos = new Vector3(pos.x, pos.y, -19.5f);
             mCoinController.mTargetPos = new Vector3(mCoinIconImage.gameObject.transform.position.x, mCoinIconImage.gameObject.transform.position.y, -19.5f);
-            mCoinController.BaseGold = d / (TapOrcNumber)numCoin;
+            mCoinController.BaseGold = totalGold / numCoin;
             mCoinController.CheckNumber = SingletonMono<Gameplay>.instance.NumPrestige;
             mCoinController.Init();
         }

@@ -39,8 +39,6 @@ public class PopUpInfoDungeon : PopupBase
 
     void Update()
     {
-        int timeLeft = Singleton<DungeonManager>.instance.GetTimeLeft();
-
-        mTimeText.text = "Time left: " + Utility.Float2TimeStr(timeLeft, true);
+        mTimeText.text = "Time left: " + Utility.Float2TimeStr(Singleton<DungeonManager>.instance.GetTimeLeft(), true);
     }
 }

@@ -109,8 +109,8 @@ public class PopUpInfoPet : PopupBase
         // When closing uncovers the summon pop-up, its idle egg effect is turned back on.
         if (SingletonMono<PopupManager>.instance.mPopupStack.Count > 0)
         {
-            PopUpSummonPet tmp = SingletonMono<PopupManager>.instance.mPopupStack.Peek() as PopUpSummonPet;
-            if (tmp != null)
+            PopUpSummonPet summonPopup = SingletonMono<PopupManager>.instance.mPopupStack.Peek() as PopUpSummonPet;
+            if (summonPopup != null)
             {
                 SingletonMono<PetManager>.instance.mEfxEggIdle.SetActive(true);
             }

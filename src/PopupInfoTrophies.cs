@@ -21,8 +21,7 @@ public class PopUpInfoTrophies : PopupBase
     /// </summary>
     public UIPopUpInfoTrophiesElement AddItemTrophy()
     {
-        GameObject trophy = Instantiate(mUIPopUpInfoTrophiesElePrefab);
-        UIPopUpInfoTrophiesElement uiTrophy = trophy.GetComponent<UIPopUpInfoTrophiesElement>();
+        UIPopUpInfoTrophiesElement uiTrophy = Instantiate(mUIPopUpInfoTrophiesElePrefab).GetComponent<UIPopUpInfoTrophiesElement>();
         uiTrophy.gameObject.transform.SetParent(mScrollViewContent.transform, false);
         return uiTrophy;
     }
@@ -53,15 +52,15 @@ public class PopUpInfoTrophies : PopupBase
 	    gameObject.SetActive(true);
 	}
 
-    public void AddDiamondEfx(Vector3 pos, int d)
+    public void AddDiamondEfx(Vector3 pos, int totalDiamonds)
     {
 		for (int i = 0; i < 5; i++)
 		{
-			var obj = Instantiate(mDiamondPrefab);
+			var diamond = Instantiate(mDiamondPrefab);
 
-			mDiamondList.Add(obj);
+			mDiamondList.Add(diamond);
 			
-			DiamondController effect = obj.GetComponent<DiamondController>();
+			DiamondController effect = diamond.GetComponent<DiamondController>();
 			effect.mAutoTween = true;
 			effect.mStartPos = new Vector3(pos.x, pos.y, -19.9f);
 			effect.mTargetPos = new Vector3(
@@ -70,7 +69,7 @@ public class PopUpInfoTrophies : PopupBase
 				-19.9f);
 			// The reward is split over five diamonds by integer division, so a remainder is lost,
 			// e.g. 12 gives 2 each for 10 in total.
-			effect.mDiamondValue = d / 5;
+			effect.mDiamondValue = totalDiamonds / 5;
 		}
 	}
 }

@@ -71,8 +71,7 @@ public class PopupManager : SingletonMono<PopupManager>
             }
             else
             {
-                PopupBase popup = mPopupStack.Peek();
-                popup.OnBackKey();
+                mPopupStack.Peek().OnBackKey();
 
             }
         }

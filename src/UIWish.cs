@@ -217,12 +217,12 @@ public class UIWish : PopupBase
 			case 0:
                 TapOrcNumber number = SingletonMono<GoldManager>.instance.GetRainGold(configWishRecords[indexItemChoose].Num);
                 // The gold is split across five coins, or a single coin when the total is under 5.
-                int numCoin5 = 5;
-                if (number < (TapOrcNumber)numCoin5)
+                int numCoin = 5;
+                if (number < numCoin)
                 {
-                    numCoin5 = 1;
+                    numCoin = 1;
                 }
-                AddCoinEfx(this.ListImageItemRewards[this.indexItemChoose].gameObject.transform.position, number, numCoin5);
+                AddCoinEfx(this.ListImageItemRewards[this.indexItemChoose].gameObject.transform.position, number, numCoin);
                
 				break;
 			case 1:
@@ -340,7 +340,7 @@ public class UIWish : PopupBase
     //diamond
 
 
-    public void AddDiamondEfx(Vector3 pos, int d, int numDiamond)
+    public void AddDiamondEfx(Vector3 pos, int totalDiamonds, int numDiamond)
     {
         for (int i = 0; i < numDiamond; i++)
         {
@@ -352,25 +352,25 @@ public class UIWish : PopupBase
 
             ctrl.mStartPos = new Vector3(pos.x, pos.y, -19.9F);
             ctrl.mTargetPos = new Vector3(mDiamondIconImage.gameObject.transform.position.x, mDiamondIconImage.gameObject.transform.position.y, -19.9F);
-            // Integer division: any remainder of d / numDiamond is dropped.
-            ctrl.mDiamondValue = d / numDiamond;
+            // Integer division: any remainder of totalDiamonds / numDiamond is dropped.
+            ctrl.mDiamondValue = totalDiamonds / numDiamond;
         }
     }
 
-    public void AddCoinEfx(Vector3 pos, TapOrcNumber d, int numCoin)
+    public void AddCoinEfx(Vector3 pos, TapOrcNumber totalGold, int numCoin)
     {
         for (int i = 0; i < numCoin; i++)
         {
             Transform localGold = PoolManager.Pools["GOLD"].Spawn(this.mCoinPrefab.transform);
             this.mCoinList.Add(localGold.gameObject);
-            CoinController component = localGold.GetComponent<CoinController>();
-            component.mAutoTween = true;
-            component.mStartPos = new Vector3(pos.x, pos.y, -19.9f);
-            component.mTargetPos = new Vector3(this.mCoinIconImage.gameObject.transform.position.x, this.mCoinIconImage.gameObject.transform.position.y, -19.9f);
+            CoinController coinController = localGold.GetComponent<CoinController>();
+            coinController.mAutoTween = true;
+            coinController.mStartPos = new Vector3(pos.x, pos.y, -19.9f);
+            coinController.mTargetPos = new Vector3(this.mCoinIconImage.gameObject.transform.position.x, this.mCoinIconImage.gameObject.transform.position.y, -19.9f);
             // Splits the gold evenly, for example 1000 gold over 5 coins gives 200 each.
-            component.BaseGold = d / (TapOrcNumber)numCoin;
-            component.CheckNumber = SingletonMono<Gameplay>.instance.NumPrestige;
-            component.Init();
+            coinController.BaseGold = totalGold / numCoin;
+            coinController.CheckNumber = SingletonMono<Gameplay>.instance.NumPrestige;
+            coinController.Init();
 
         }
     }
@@ -378,9 +378,9 @@ public class UIWish : PopupBase
     /// <summary>
     /// Only an ad that finished without error starts the spin.
     /// </summary>
-    public void OnWatchVideoFinish(AdsManager.AdsVideoEndError b)
+    public void OnWatchVideoFinish(AdsManager.AdsVideoEndError error)
     {
-        if (b == AdsManager.AdsVideoEndError.None)
+        if (error == AdsManager.AdsVideoEndError.None)
         {
             CallWish(false);
         }
@@ -398,7 +398,7 @@ public class UIWish : PopupBase
             {
                 if (SingletonMono<AdsManager>.instance.IsVideoAvaiable())
                 {
-                    SingletonMono<AdsManager>.instance.ShowVideo(new System.Action<AdsManager.AdsVideoEndError>(OnWatchVideoFinish));
+                    SingletonMono<AdsManager>.instance.ShowVideo(OnWatchVideoFinish);
                 }
                 else
                 {
