@@ -637,7 +637,7 @@ public class HeroController : MonoBehaviour {
 		PopupManager.instance.mPopUpRevive.mCritChangeTxt.text = "-" + ((int)(mIncrMCCritChange*100)).ToString();
 		PopupManager.instance.mPopUpRevive.mGoldDropTxt.text = "-" + mIncrEnemyGold.ToString();
 		// Lost tap damage is a percentage of the main character's base damage.
-		TapOrcNumber tapDmg = (TapOrcNumber)mIncrMCTapDmg * MainCharacter.instance.MCBaseDame / 100;
+		TapOrcNumber tapDmg = mIncrMCTapDmg * MainCharacter.instance.MCBaseDame / 100;
 		PopupManager.instance.mPopUpRevive.mTapDmgTxt.text = "-" + tapDmg.ToString();
 		mUITabElement.mDieAphaImage.gameObject.SetActive (true);
 		mUITabElement.mRipImage.gameObject.SetActive (true);

@@ -366,8 +366,8 @@ public class MCSkill
 			SingletonMono<PopupManager>.instance.mPopUpQuestionPrestige.gameObject.SetActive(true);
 			// Integer division: hero levels plus MC level of 2500 gives 2. With
 			// mIncrRelicWhenPresgite 50, that becomes 2 + 2*50/100 = 3.
-			int tempHeroLvl = (Singleton<HeroManager>.instance.GetAllHeroLvl() + SingletonMono<MainCharacter>.instance.MCLevel) / 1000;
-			tempHeroLvl += tempHeroLvl * Singleton<GameParameter>.instance.mIncrRelicWhenPresgite / 100;
+			int tempHeroLvl2Relic = (Singleton<HeroManager>.instance.GetAllHeroLvl() + SingletonMono<MainCharacter>.instance.MCLevel) / 1000;
+			tempHeroLvl2Relic += tempHeroLvl2Relic * Singleton<GameParameter>.instance.mIncrRelicWhenPresgite / 100;
 
 			int stage2Relic = SingletonMono<Gameplay>.instance.Map;
 			// Below stage 80 the exponent is 0, so 3^0 still gives 1 relic. Stage 200 gives
@@ -385,11 +385,11 @@ public class MCSkill
 			if (Singleton<HeroManager>.instance.FullHeroLive())
 			{
 				// With a full team alive, this bonus doubles the stage and hero-level relics.
-				fullHeroPrestigeBonusRelic2Receive = tempStage2Relic + tempHeroLvl;
+				fullHeroPrestigeBonusRelic2Receive = tempStage2Relic + tempHeroLvl2Relic;
 			}
 
-			int relic2Receive = tempHeroLvl + tempStage2Relic + fullHeroPrestigeBonusRelic2Receive;
-			SingletonMono<PopupManager>.instance.mPopUpQuestionPrestige.mHeroLevelBonusTxt.text = tempHeroLvl.ToString();
+			int relic2Receive = tempHeroLvl2Relic + tempStage2Relic + fullHeroPrestigeBonusRelic2Receive;
+			SingletonMono<PopupManager>.instance.mPopUpQuestionPrestige.mHeroLevelBonusTxt.text = tempHeroLvl2Relic.ToString();
 			SingletonMono<PopupManager>.instance.mPopUpQuestionPrestige.mStageBonusTxt.text = tempStage2Relic.ToString();
 			SingletonMono<PopupManager>.instance.mPopUpQuestionPrestige.mFullTeamBonusTxt.text = '+' + fullHeroPrestigeBonusRelic2Receive.ToString();
 			SingletonMono<PopupManager>.instance.mPopUpQuestionPrestige.mTotalTxt.text = relic2Receive.ToString();

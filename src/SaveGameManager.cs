@@ -105,12 +105,12 @@ public class SaveGameManager : Singleton<SaveGameManager>
     {
         mSGCurrentHeroUnlocked = PlayerPrefs.GetInt("CUR_HERO_UNLOCK");
         mSGHeroesInfoStr = PlayerPrefs.GetString("HEROES_INFO");
-        string _heroAct = PlayerPrefs.GetString("HERO_ACTIVE_LIST");
+        string _save = PlayerPrefs.GetString("HERO_ACTIVE_LIST");
         // An empty key is skipped because Split on "" yields one empty entry, and int.Parse would
         // throw on it. A malformed entry still throws and stops the rest of the load.
-        if (_heroAct != string.Empty)
+        if (_save != string.Empty)
         {
-            string[] _infoSplit = _heroAct.Split(';');
+            string[] _infoSplit = _save.Split(';');
             foreach (string _id in _infoSplit)
             {
                 int _heroID = int.Parse(_id);
@@ -120,10 +120,10 @@ public class SaveGameManager : Singleton<SaveGameManager>
                     mSGHeroActiveList.Add(_heroID);
             }
         }
-        _heroAct = PlayerPrefs.GetString("HERO_DIE_LIST");
-        if (_heroAct != string.Empty)
+        _save = PlayerPrefs.GetString("HERO_DIE_LIST");
+        if (_save != string.Empty)
         {
-            string[] _infoSplit = _heroAct.Split(';');
+            string[] _infoSplit = _save.Split(';');
             foreach (string _id in _infoSplit)
             {
                 mSGHeroDieList.Add(int.Parse(_id));
@@ -164,10 +164,10 @@ public class SaveGameManager : Singleton<SaveGameManager>
         mSGDungeonMode = PlayerPrefs.GetInt("SG_DUNGEON_MODE", 0);
         mSGGameVersion = PlayerPrefs.GetString("GAME_VERSION", string.Empty);
         mSGBaseDmg = PlayerPrefs.GetString("SG_MC_BASE_DMG", "0");
-        _heroAct = PlayerPrefs.GetString("SG_HEROES_BASE_DMG");
-        if (_heroAct != string.Empty)
+        _save = PlayerPrefs.GetString("SG_HEROES_BASE_DMG");
+        if (_save != string.Empty)
         {
-            string[] _infoSplit = _heroAct.Split(';');
+            string[] _infoSplit = _save.Split(';');
             foreach (string _baseDmg in _infoSplit)
             {
                 mSGHeroesBaseDmg.Add(_baseDmg);
@@ -196,22 +196,22 @@ public class SaveGameManager : Singleton<SaveGameManager>
         // Ids are joined with ';' and the trailing separator is dropped. For example, [2, 5, 7]
         // becomes "2;5;7", which LoadSave splits back. An empty list stays "", which LoadSave
         // skips.
-        string _heroActive = string.Empty;
+        string _save = string.Empty;
         foreach (int _id in mSGHeroActiveList)
         {
-            _heroActive += _id.ToString() + ';';
+            _save += _id.ToString() + ';';
         }
-        if (_heroActive.Length != 0)
-            _heroActive = _heroActive.Remove(_heroActive.Length - 1);
-        PlayerPrefs.SetString("HERO_ACTIVE_LIST", _heroActive);
-        _heroActive = string.Empty;
+        if (_save.Length != 0)
+            _save = _save.Remove(_save.Length - 1);
+        PlayerPrefs.SetString("HERO_ACTIVE_LIST", _save);
+        _save = string.Empty;
         foreach (int _id in mSGHeroDieList)
         {
-            _heroActive += _id.ToString() + ';';
+            _save += _id.ToString() + ';';
         }
-        if (_heroActive.Length != 0)
-            _heroActive = _heroActive.Remove(_heroActive.Length - 1);
-        PlayerPrefs.SetString("HERO_DIE_LIST", _heroActive);
+        if (_save.Length != 0)
+            _save = _save.Remove(_save.Length - 1);
+        PlayerPrefs.SetString("HERO_DIE_LIST", _save);
         PlayerPrefs.SetString("HEROES_INFO", mSGHeroesInfoStr);
         PlayerPrefs.SetString("HEROES_WEAPON", mSGHeroesWeapon);
         PlayerPrefs.SetInt("MC_LEVEL", mSGMCLevel);
@@ -246,14 +246,14 @@ public class SaveGameManager : Singleton<SaveGameManager>
         PlayerPrefs.SetString("SG_DUNGEON_BOSS_HP", mSGDungeonBossHP);
         PlayerPrefs.SetInt("SG_DUNGEON_MODE", mSGDungeonMode);
         PlayerPrefs.SetString("SG_MC_BASE_DMG", mSGBaseDmg);
-        _heroActive = string.Empty;
+        _save = string.Empty;
         foreach (string _baseDmg in mSGHeroesBaseDmg)
         {
-            _heroActive += _baseDmg + ';';
+            _save += _baseDmg + ';';
         }
-        if (_heroActive.Length != 0)
-            _heroActive = _heroActive.Remove(_heroActive.Length - 1);
-        PlayerPrefs.SetString("SG_HEROES_BASE_DMG", _heroActive);
+        if (_save.Length != 0)
+            _save = _save.Remove(_save.Length - 1);
+        PlayerPrefs.SetString("SG_HEROES_BASE_DMG", _save);
         PlayerPrefs.SetString("SG_DOUBLE_FAIRY_TIME", mSGDoubleFairyTime);
         PlayerPrefs.SetInt("SG_HALLOWEEN_COLLECTED_REWARD", mSGCollectedReward);
         PlayerPrefs.SetInt("SG_CURRENT_PET_ID", mSGCurrentPetID);
